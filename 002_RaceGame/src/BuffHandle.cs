@@ -1,0 +1,14 @@
+namespace RaceGame
+{
+    /// <summary>
+    /// Buff管理
+    /// </summary>
+    internal class BuffHandle
+    {
+        public PlayerController _parent;
+
+        public BuffHandle(PlayerController owner)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RaceGame
+{
+    internal class RotateCurve : MonoBehaviour
+    {
+        public AnimationCurve rotateCurve;
+    }
+}

@@ -1,0 +1,9 @@
+using Tayx.Graphy;
+
+namespace Tayx.Graphy.UI
+{
+    public interface IMovable
+    {
+        void SetPosition( GraphyManager.ModulePosition newModulePosition );
+    }
+}

@@ -1,0 +1,195 @@
+using System;
+using AlnoLor.UI;
+using AlnoLor;
+using UnityEngine;
+using AB;
+using TableEntityCfg;
+using DG.Tweening;
+
+namespace RaceGame
+{
+    /// <summary>
+    /// 每日任务界面UI中介者
+    /// </summary>
+    public class UI_MissionMediator : UIMediator<UI_Mission>
+    {
+        /// <summary>
+        /// 注册消息
+        /// </summary>
+        protected override void _OnRegistMsg()
+        {
+            // 界面消息
+            _RegistMsgObj(UIEvent.OPEN_UI_Mission, _OnOpenUI);// 打开界面
+            _RegistMsgObj(UIEvent.CLOSE_UI_Mission, _OnCloseUI);// 关闭界面
+            // 内部消息
+            _RegistTempMsg(LTEvent.CIICK_JUMP_DAILY, _OnClickJumpDaily);// 点击跳转按钮
+            _RegistTempMsg(LTEvent.CIICK_GET_DAILY, _OnClickGetDaily);// 点击领取按钮
+            _RegistTempMsg(LTEvent.CLICK_JUMP_ARCHIEVE, _OnClickJumpArchieve);
+            _RegistTempMsg(LTEvent.CLICK_GET_ARCHIEVE, _OnClickGetArchieve);
+        }
+
+        /// <summary>
+        /// 打开界面
+        /// </summary>
+        /// <param name="o"></param>
+        protected override void _OnOpenUI(object o)
+        {
+            if (_ui.referData == null)
+            {
+                _ui.referData = new UI_MissionData();
+            }
+            _ui.referData.isDailyShow = true;
+            _ui.referData.dailyMission = GlobalUnit.missionManager.GetMissionList();
+            _ui.referData.archieveList = GlobalUnit.missionManager.GetArchieveList();
+            base._OnOpenUI(o);
+        }
+
+        /// <summary>
+        /// 当界面开始显示时
+        /// </summary>
+        protected override void _OnFirstShowed()
+        {
+            base._OnFirstShowed();
+            _ui.onClick_btn_close = _OnClickClose;
+            _ui.onClick_btn_achieve = _OnClickArchieve;
+            _ui.onClick_btn_daily = _OnClickDaily;
+        }
+
+        protected override void _OnShowed()
+        {
+            base._OnShowed();
+            _ui.ScrollToTop();
+        }
+
+        protected override void _OnClosed()
+        {
+            base._OnClosed();
+            GlobalUnit.SaveAllData();
+        }
+
+        private void _OnClickClose()
+        {
+            GlobalUnit.audioManager.PlayOneShot(1);
+            base.CloseUI();
+        }
+
+        private void _OnClickArchieve()
+        {
+            _ui.referData.isDailyShow = false;
+            _ui.Refresh();
+            _ui.ScrollToTop();
+        }
+
+        private void _OnClickDaily()
+        {
+            _ui.referData.isDailyShow = true;
+            _ui.Refresh();
+            _ui.ScrollToTop();
+        }
+
+        private async void _OnClickJumpArchieve(int index)
+        {
+            GlobalUnit.audioManager.PlayOneShot(1);
+            ArchieveConfig archieve = _ui.referData.archieveList[index];
+            switch (archieve.jump_type)
+            {
+                case 0:
+                    break;
+                case 1:
+                    base.CloseUI();
+                    break;
+                case 2:
+                    await base.CloseUI();
+                    LTEventCenter.SendNotify(UIEvent.OPEN_UI_Skin);
+                    break;
+                case 3:
+                    break;
+            }
+        }
+
+        private void _OnClickGetArchieve(int index)
+        {
+            GlobalUnit.audioManager.PlayOneShot(1);
+            ArchieveConfig archieve = _ui.referData.archieveList[index];
+            GlobalUnit.missionManager.GetReward(archieve);
+            GameObject go = _ui.archieve_list.GetItemByIndex(index);
+            _ui.Refresh();
+            switch (archieve.reward_type)
+            {
+                case 1:
+                    LTEventCenter.SendNotifyObj(LTEvent.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
+                    break;
+                case 2:
+                    LTEventCenter.SendNotifyObj(LTEvent.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
+                    break;
+            }
+        }
+
+        private async void _OnClickJumpDaily(int index)
+        {
+            GlobalUnit.audioManager.PlayOneShot(1);
+            MissionConfig mission = _ui.referData.dailyMission[index];
+            switch (mission.jump_type)
+            {
+                case 0:// 不跳转
+                    break;
+                case 1:// 跳到地图
+                    base.CloseUI();
+                    break;
+                case 2:// 跳到皮肤
+                    await base.CloseUI();
+                    LTEventCenter.SendNotify(UIEvent.OPEN_UI_Skin);
+                    break;
+                case 3:// 看广告
+                    if (GlobalUnit.adManager.IsRewardVideoAvaliable())
+                    {
+                        GlobalUnit.adManager.ShowRewardVideo(_OnRewarded, _OnSkipped);
+                    }
+                    else
+                    {
+                        LTEventCenter.SendNotify(UIEvent.OPEN_UI_Toast, "拉取视频广告失败");
+                    }
+                    break;
+            }
+        }
+
+        private void _OnRewarded()
+        {
+            _ui.Refresh();
+        }
+
+        private void _OnSkipped()
+        {
+        }
+
+        private void _OnClickGetDaily(int index)
+        {
+            GlobalUnit.audioManager.PlayOneShot(1);
+            MissionConfig mission = _ui.referData.dailyMission[index];
+            GlobalUnit.missionManager.GetReward(mission);
+            GameObject go = _ui.daily_list.GetItemByIndex(index);
+            _ui.Refresh();
+            switch (mission.reward_type)
+            {
+                case 1:
+                    LTEventCenter.SendNotifyObj(LTEvent.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
+                    break;
+                case 2:
+                    LTEventCenter.SendNotifyObj(LTEvent.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
+                    break;
+            }
+        }
+
+        private void _DoRefreshArchieve()
+        {
+            _ui.referData.archieveList = GlobalUnit.missionManager.GetArchieveList();
+            _ui.Refresh();
+        }
+
+        private void _DoRefreshMission()
+        {
+            _ui.referData.dailyMission = GlobalUnit.missionManager.GetMissionList();
+            _ui.Refresh();
+        }
+    }
+}
