@@ -4,9 +4,10 @@ namespace UnityEngine
     public static class Time
     {
         static float _timeScale = 1f;
+        static double _time;
 
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
+        public static float time { get { return (float)_time; } }
         public static int frameCount { get; private set; }
         public static float timeScale { get { return _timeScale; } set { _timeScale = value; } }
 
@@ -14,13 +15,14 @@ namespace UnityEngine
         internal static void Advance(float dt)
         {
             deltaTime = dt * _timeScale;
-            time += deltaTime;
+            _time += deltaTime;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            deltaTime = time = 0f;
+            deltaTime = 0f;
+            _time = 0;
             frameCount = 0;
             _timeScale = 1f;
         }
