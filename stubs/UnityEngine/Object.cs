@@ -35,7 +35,8 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)InstanceCopier.Copy(original, parent, true);
+            // With no parent it is the plain copy, at the original's world pose.
+            return (T)InstanceCopier.Copy(original, parent, parent != null);
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {

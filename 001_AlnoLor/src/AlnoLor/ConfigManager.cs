@@ -144,7 +144,7 @@ namespace AlnoLor
             else
             {
                 this._cacheLoad = onLoaded;
-                MonoHelper.instance.AddAction(EActionType.UPDATE, this._OnUpdate);
+                MonoHelper.instance.AddAction(EActionType.Update, this._OnUpdate);
             }
 		}
 
@@ -158,7 +158,7 @@ namespace AlnoLor
                 // The callback runs first, and the poll is removed in the same frame so it fires
                 // once.
                 this._cacheLoad();
-                MonoHelper.instance.RemoveAction(EActionType.UPDATE, this._OnUpdate);
+                MonoHelper.instance.RemoveAction(EActionType.Update, this._OnUpdate);
             }
         }
     }

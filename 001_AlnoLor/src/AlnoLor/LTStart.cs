@@ -7,7 +7,6 @@ namespace AlnoLor
     using Res;
     using UI;
     using UnityEngine;
-    using LTDebug = AlnoLor.LTDebug;
 
     /// <summary>
     /// Boot object kept across scenes. It runs loader init and the optional update check, then the

@@ -69,7 +69,7 @@ namespace AlnoLor.Net
 			_notifyActions = new Dictionary<int, List<Action<LTNetData>>>();
 			isConnected = false;
 			MonoHelper.instance.AddAction(EActionType.Destory, _OnDestory);
-			MonoHelper.instance.AddAction(EActionType.UPDATE, _OnUpdate);
+			MonoHelper.instance.AddAction(EActionType.Update, _OnUpdate);
 			_lastSendTime = Time.time;
 		}
 
