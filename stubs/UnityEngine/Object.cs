@@ -38,12 +38,6 @@ namespace UnityEngine
             // With no parent it is the plain copy, at the original's world pose.
             return (T)InstanceCopier.Copy(original, parent, parent != null);
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var copy = (T)InstanceCopier.Copy(original, null, false);
-            InstanceCopier.RootOf(copy)?.SetPositionAndRotation(position, rotation);
-            return copy;
-        }
 
         /// <summary>Destroyed at the end of the frame; until then the object still works.</summary>
         public static void Destroy(Object obj)
