@@ -19,19 +19,19 @@ namespace RaceGame
         public void ShowBanner()
         {
             //横幅需要等待加载成功后才显示
-            LTPlatform.instace.LoadAd(EADType.BANNER, _bannerId, ()=> {
-                LTPlatform.instace.ShowAd(EADType.BANNER);
+            LTPlatform.instace.LoadAd(EADType.Banner, _bannerId, ()=> {
+                LTPlatform.instace.ShowAd(EADType.Banner);
             });
         }
 
         public void HideBanner()
         {
-            LTPlatform.instace.HideAd(EADType.BANNER);
+            LTPlatform.instace.HideAd(EADType.Banner);
         }
 
         public void LoadRewardVideo()
         {
-            LTPlatform.instace.LoadAd(EADType.REWARD_VIDEO, ChannelConfig.rewardAdId);
+            LTPlatform.instace.LoadAd(EADType.RewardVideo, ChannelConfig.rewardAdId);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace RaceGame
         /// </summary>
         public bool IsRewardVideoAvaliable()
         {
-            bool isAvaliable = LTPlatform.instace.isADAvaliable(EADType.REWARD_VIDEO);
+            bool isAvaliable = LTPlatform.instace.isADAvaliable(EADType.RewardVideo);
             if(!isAvaliable)
             {
                 this.LoadRewardVideo();
@@ -56,7 +56,7 @@ namespace RaceGame
             this._isRewarded = false;
             this._onRewarded = onReward;
             this._onSkipped = onSkipped;
-            LTPlatform.instace.ShowAd(EADType.REWARD_VIDEO, this._OnCloseAd, this._OnRewardedAd);
+            LTPlatform.instace.ShowAd(EADType.RewardVideo, this._OnCloseAd, this._OnRewardedAd);
         }
 
         /// <summary>
