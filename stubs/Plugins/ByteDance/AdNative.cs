@@ -70,6 +70,11 @@ namespace ByteDance.Union
         /// </summary>
         public static bool skipNext;
 
+        static RewardVideoAd()
+        {
+            StandInLoop.onReset += () => skipNext = false;
+        }
+
         readonly AdSlot _slot;
         IRewardAdInteractionListener _interactionListener;
 

@@ -7,6 +7,11 @@ namespace Umeng
     {
         static string _appKey;
 
+        static Analytics()
+        {
+            StandInLoop.onReset += () => _appKey = null;
+        }
+
         public static void StartWithAppKeyAndChannelId(string appKey, string channelId)
         {
             _appKey = appKey;

@@ -7,6 +7,11 @@ namespace UnityEngine.Android
     {
         static readonly HashSet<string> _granted = new HashSet<string>();
 
+        static Permission()
+        {
+            StandInLoop.onReset += _granted.Clear;
+        }
+
         public static bool HasUserAuthorizedPermission(string permission)
         {
             return _granted.Contains(permission);
