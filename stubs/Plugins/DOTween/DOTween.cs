@@ -14,20 +14,18 @@ namespace DG.Tweening
     {
         const float _epsilon = 1e-5f;
         internal float _duration, _elapsed;
-        internal bool _nested, _killed;
+        internal bool _nested;
 
         /// <summary>Sets the state at t seconds from the start; false when the tween has to die (its target is gone).</summary>
         internal abstract bool _Goto(float t);
 
         internal static bool _Reached(float t, float at) { return t >= at - _epsilon; }
 
-        // One frame of a tween that plays on its own: killed when its target is gone, done at its end.
+        // One frame of a tween that plays on its own; true when it is over: at its end, or killed with its target.
         internal bool _Tick(float dt)
         {
             _elapsed += dt;
-            if (!_Goto(_elapsed))
-                _killed = true;
-            return _killed || _Reached(_elapsed, _duration);
+            return !_Goto(_elapsed) || _Reached(_elapsed, _duration);
         }
     }
 
@@ -129,7 +127,7 @@ namespace DG.Tweening
         {
             float dt = Time.deltaTime;
             foreach (var t in _playing.ToArray())
-                if (t._nested || t._killed || t._Tick(dt))
+                if (t._nested || t._Tick(dt))
                     _playing.Remove(t);
         }
 
