@@ -1,10 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using AlnoLor.UI;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
 namespace RaceGame.Host
 {
+    /// <summary>
+    /// Builds the start scene in code, then reads typed commands and runs each one between frames:
+    /// frames run only on wait. Logs go to standard error, what show prints to standard output.
+    /// Options: --save DIR (persistentDataPath; default RaceGame under the user's local app data).
+    /// </summary>
     static class Program
     {
+        static Transform _uiRoot;
+
         static int Main(string[] args)
         {
+            string save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RaceGame");
+            if (args.Length == 2 && args[0] == "--save")
+            {
+                save = args[1];
+            }
+            else if (args.Length != 0)
+            {
+                Console.Error.WriteLine("usage: Host [--save DIR]");
+                return 2;
+            }
+            Directory.CreateDirectory(save);
+            Application.SetPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), save);
+            BuildScene();
+            string line;
+            while (Application.isPlaying && (line = Console.ReadLine()) != null)
+            {
+                try
+                {
+                    if (!Run(line.Trim()))
+                    {
+                        break;
+                    }
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("command failed: " + e.Message);
+                }
+            }
             return 0;
+        }
+
+        static void BuildScene()
+        {
+            var cam = new GameObject("UICamera").AddComponent<Camera>();
+            var root = Node<UIRoot>("UIRoot", null);
+            root.gameObject.AddComponent<Canvas>();
+            root.uiCamera = cam;
+            _uiRoot = root.transform;
+
+            var logo = Node<UILogo>("ui_logo", _uiRoot);
+            logo.progress_load = Node<LTProgress>("progress_load", logo.transform);
+            logo.progress_load.fillImage = Node<Image>("fill", logo.progress_load.transform);
+            logo.progress_load.fillImage.type = Image.Type.Filled;
+            logo.text_load = Node<Text>("text_load", logo.transform);
+            logo.confirmDialog = new GameObject("confirmDialog");
+            logo.confirmDialog.transform.SetParent(logo.transform, false);
+            logo.confirmDialog.SetActive(false);
+            logo.confirm_text = Node<Text>("confirm_text", logo.confirmDialog.transform);
+            logo.btn_confirm = Node<Button>("btn_confirm", logo.confirmDialog.transform);
+            logo.btn_cancel = Node<Button>("btn_cancel", logo.confirmDialog.transform);
+
+            // MainStart joins once the game's files are in the build:
+            // new GameObject("MainStart").AddComponent<MainStart>();
+        }
+
+        static T Node<T>(string name, Transform parent) where T : Component
+        {
+            var go = new GameObject(name);
+            go.layer = 5;
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent, false);
+            return go.AddComponent<T>();
+        }
+
+        /// <summary>Runs one command; false ends the program.</summary>
+        static bool Run(string line)
+        {
+            var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return true;
+            }
+            switch (words[0])
+            {
+                case "quit":
+                    return false;
+                case "wait":
+                    StandInLoop.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture));
+                    break;
+                case "click":
+                    StandInPointer.Click(Find(words[1]));
+                    break;
+                case "press":
+                    StandInPointer.Press(Find(words[1]));
+                    break;
+                case "release":
+                    StandInPointer.Release(Find(words[1]));
+                    break;
+                case "drag":
+                    var delta = new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture));
+                    StandInPointer.Drag(Find(words[1]), delta);
+                    break;
+                case "type":
+                    var field = Find(words[1]).GetComponent<InputField>();
+                    var parts = line.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+                    field.text = parts.Length > 2 ? parts[2] : "";
+                    field.onEndEdit.Invoke(field.text);
+                    break;
+                case "show":
+                    Show();
+                    break;
+                default:
+                    Console.Error.WriteLine("unknown command: " + words[0]);
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>The last active UI object in tree order whose path ends in name (stars left off).</summary>
+        static GameObject Find(string name)
+        {
+            name = name.Replace("*", "");
+            GameObject found = null;
+            foreach (var node in Active(_uiRoot, ""))
+            {
+                if (node.Key == name || node.Key.EndsWith("/" + name, StringComparison.Ordinal))
+                {
+                    found = node.Value.gameObject;
+                }
+            }
+            if (found == null)
+            {
+                throw new ArgumentException("no active UI object " + name);
+            }
+            return found;
+        }
+
+        static IEnumerable<KeyValuePair<string, Transform>> Active(Transform t, string path)
+        {
+            if (!t.gameObject.activeInHierarchy)
+            {
+                yield break;
+            }
+            path = path.Length == 0 ? t.name : path + "/" + t.name;
+            yield return new KeyValuePair<string, Transform>(path, t);
+            for (int i = 0; i < t.childCount; i++)
+            {
+                foreach (var node in Active(t.GetChild(i), path))
+                {
+                    yield return node;
+                }
+            }
+        }
+
+        /// <summary>The open UIs, then each active UI object indented by depth with its text, value or fill.</summary>
+        static void Show()
+        {
+            Console.WriteLine("open: " + string.Join(", ", UIManager.instance.GetOpenUINames()));
+            foreach (var node in Active(_uiRoot, ""))
+            {
+                var t = node.Value;
+                var line = new string(' ', 2 * (node.Key.Split('/').Length - 1)) + t.name;
+                var text = t.GetComponent<Text>();
+                var input = t.GetComponent<InputField>();
+                var slider = t.GetComponent<Slider>();
+                var image = t.GetComponent<Image>();
+                if (text != null)
+                    line += " \"" + text.text.Replace("\n", "\\n") + "\"";
+                if (input != null)
+                    line += " input=\"" + input.text + "\"";
+                if (slider != null)
+                    line += " value=" + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
+                if (image != null && image.type == Image.Type.Filled)
+                    line += " fill=" + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture);
+                Console.WriteLine(line);
+            }
         }
     }
 }

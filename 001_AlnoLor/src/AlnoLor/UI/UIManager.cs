@@ -88,6 +88,22 @@ namespace AlnoLor.UI
         }
 
         /// <summary>
+        /// The names of the views open now, in registration order.
+        /// </summary>
+        public List<string> GetOpenUINames()
+        {
+            var names = new List<string>();
+            foreach (var mediator in _mediators)
+            {
+                if (mediator.isOpen)
+                {
+                    names.Add(mediator.ui.uiData.uiName);
+                }
+            }
+            return names;
+        }
+
+        /// <summary>
         /// Loads the prefab of the view T hidden, ahead of its first open (from LTStart._SetPreLoadUI).
         /// </summary>
         public async void PreLoad<T>() where T : BaseUGUI

@@ -11,6 +11,7 @@ namespace AlnoLor.UI
     public abstract class UIMediatorBase
     {
         internal abstract BaseUGUI ui { get; }
+        internal abstract bool isOpen { get; }
         internal abstract void _Init();
         internal abstract Task _Preload();
     }
@@ -38,6 +39,11 @@ namespace AlnoLor.UI
         internal override BaseUGUI ui
         {
             get { return _ui; }
+        }
+
+        internal override bool isOpen
+        {
+            get { return _isOpen; }
         }
 
         internal override void _Init()
