@@ -114,6 +114,10 @@ namespace RaceGame.Host
                     break;
                 case "type":
                     var field = Find(words[1]).GetComponent<InputField>();
+                    if (field == null)
+                    {
+                        throw new ArgumentException(words[1] + " is not an input field");
+                    }
                     var parts = line.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
                     field.text = parts.Length > 2 ? parts[2] : "";
                     field.onEndEdit.Invoke(field.text);
