@@ -53,7 +53,11 @@ namespace UnityEngine
 
     public static class Input
     {
-        // No keyboard in the stand-in.
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        static KeyCode _key;
+        static int _frame = -1;
+
+        public static bool GetKeyDown(KeyCode key) { return key == _key && Time.frameCount == _frame; }
+        /// <summary>No keyboard in the stand-in: the host or a test presses key for the next frame.</summary>
+        public static void SetKeyDown(KeyCode key) { _key = key; _frame = Time.frameCount + 1; }
     }
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
-    public class RenderTexture : Texture
+    public partial class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth)
         {
