@@ -1,0 +1,88 @@
+using System;
+using System.IO;
+using System.Linq;
+using AlnoLor;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace RaceGame.Tests
+{
+    // The resource loader on the shipped data, and the prefab format of the stand-in.
+    public class LoaderTests
+    {
+        public class Probe : MonoBehaviour
+        {
+            public static int awakes;
+            [SerializeField] Transform _wheel;
+            public AnimationCurve curve;
+            public Transform wheel { get { return _wheel; } }
+            void Awake() { awakes++; }
+        }
+
+        [Fact]
+        public void LoadsEveryTableAndTheGameConfigAsTheBootDoes()
+        {
+            StandInLoop.Reset();
+            Application.SetPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), Path.Combine(Path.GetTempPath(), "loader-" + Guid.NewGuid()));
+            var stderr = Console.Error;
+            var errors = new StringWriter();
+            Console.SetError(errors);
+            try
+            {
+                bool loaded = false, done = false;
+                GameConfigData game = null;
+                TextAsset missing = null;
+                Action boot = async () =>
+                {
+                    await LTRes.Init();
+                    ConfigManager.instance.AutoAddNeedConfig();
+                    ConfigManager.instance.LoadAll(() => loaded = true);
+                    game = await LTRes.instance.LoadData<GameConfigData>("Assets/_data/config/game_config.asset");
+                    missing = await LTRes.instance.LoadData<TextAsset>("Assets/_data/config/NotShipped.json");
+                    done = true;
+                };
+                boot();
+                for (int i = 0; i < 600 && !(loaded && done); i++)
+                    StandInLoop.RunFrame();
+
+                Assert.True(loaded && done, errors.ToString());
+                var tables = typeof(GameConfigData).Assembly.GetTypes().Where(t => typeof(IConfig).IsAssignableFrom(t) && t.IsClass).ToList();
+                Assert.Equal(14, tables.Count);
+                foreach (var t in tables)
+                {
+                    var table = typeof(ConfigManager).GetMethod("GetConfig").MakeGenericMethod(t).Invoke(ConfigManager.instance, null);
+                    Assert.True((int)t.GetProperty("Count").GetValue(table) > 0, t.Name);
+                }
+                Assert.NotEmpty(game.playerList);
+                Assert.True(game.hitGroundJump.length > 1);
+                Assert.Null(missing);
+                Assert.Contains("NotShipped.json", errors.ToString());
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+        }
+
+        [Fact]
+        public void PrefabLoadsAsATemplateThatInstantiateCopies()
+        {
+            StandInLoop.Reset();
+            Probe.awakes = 0;
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefab");
+            File.WriteAllText(path, ("{'name':'car','components':[{'type':'RaceGame.Tests.LoaderTests+Probe','_wheel':'@body/wheel','curve':[[0,0],[1,2]]}],"
+                + "'children':[{'name':'body','children':[{'name':'wheel','pos':[1,0,2]}]}]}").Replace('\'', '"'));
+            var template = AssetBundle.LoadFromFile(path).LoadAsset<GameObject>(Path.GetFileName(path));
+            Assert.Equal(0, Probe.awakes); // a template runs no game behaviour
+
+            var copy = Object.Instantiate(template);
+            var probe = copy.GetComponent<Probe>();
+            Assert.Equal(1, Probe.awakes);
+            Assert.Same(copy.transform.Find("body/wheel"), probe.wheel);
+            Assert.Equal(new Vector3(1, 0, 2), probe.wheel.localPosition);
+            Assert.Equal(1f, probe.curve.Evaluate(0.5f), 3);
+            File.Delete(path);
+        }
+    }
+}
