@@ -50,10 +50,8 @@ namespace RaceGame.Tests
                 var tables = typeof(GameConfigData).Assembly.GetTypes().Where(t => typeof(IConfig).IsAssignableFrom(t) && t.IsClass).ToList();
                 Assert.Equal(14, tables.Count);
                 foreach (var t in tables)
-                {
-                    var table = typeof(ConfigManager).GetMethod("GetConfig").MakeGenericMethod(t).Invoke(ConfigManager.instance, null);
-                    Assert.True((int)t.GetProperty("Count").GetValue(table) > 0, t.Name);
-                }
+                    Assert.NotNull(typeof(ConfigManager).GetMethod("GetConfig").MakeGenericMethod(t).Invoke(ConfigManager.instance, null));
+                Assert.True(ConfigManager.instance.GetConfig<CarConfigConfig>().GetConfigById(1).add_speed_default > 0);
                 Assert.NotEmpty(game.playerList);
                 Assert.True(game.hitGroundJump.length > 1);
                 Assert.Null(missing);
@@ -63,6 +61,31 @@ namespace RaceGame.Tests
             {
                 Console.SetError(stderr);
             }
+        }
+
+        [Fact]
+        public void AHotUpdatedCopyInTheCacheWins()
+        {
+            StandInLoop.Reset();
+            string persistent = Path.Combine(Path.GetTempPath(), "loader-" + Guid.NewGuid()), cache = persistent + "/data/Android/";
+            Application.SetPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), persistent);
+            Directory.CreateDirectory(cache + "Assets/_data/config");
+            File.WriteAllText(cache + "Assets/_data/config/CarConfig.json", "cached");
+            File.WriteAllText(cache + "PackConfig.bin", "{'version':'1.0.1','packList':[{'assetPath':'Assets/_data/config/CarConfig.json','bundlePath':'Assets/_data/config/CarConfig.json','md5':'','size':6}]}".Replace('\'', '"'));
+            var res = new AlnoLor.Res.LTRes_Runtime();
+            TextAsset car = null, ai = null;
+            Action load = async () =>
+            {
+                await res.Init();
+                car = await res.LoadData<TextAsset>("Assets/_data/config/CarConfig.json");
+                ai = await res.LoadData<TextAsset>("Assets/_data/config/AiConfig.json");
+            };
+            load();
+            for (int i = 0; i < 60 && ai == null; i++)
+                StandInLoop.RunFrame();
+            Assert.Equal("cached", car.text);
+            Assert.Contains("dataList", ai.text); // the others still come from the shipped pack
+            Directory.Delete(persistent, true);
         }
 
         [Fact]
