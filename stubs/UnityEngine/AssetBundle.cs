@@ -17,7 +17,7 @@ namespace UnityEngine
 
     public class AssetBundle : Object
     {
-        static readonly HashSet<string> _media = new HashSet<string> { ".png", ".jpg", ".jpeg", ".tga", ".psd", ".mp3", ".wav", ".ogg" };
+        static readonly string[] _images = { ".png", ".jpg", ".jpeg", ".tga", ".psd" }, _sounds = { ".mp3", ".wav", ".ogg" };
         string _path;
         Object _asset;
         // Requests end on a later frame, as Unity's do; a Reset of the loop ends the pending ones at once.
@@ -45,7 +45,8 @@ namespace UnityEngine
         /// <summary>Null (with an error) when the file is missing, unless it is art or audio, which need no file.</summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            if (!File.Exists(path) && !_media.Contains(Path.GetExtension(path).ToLowerInvariant()))
+            string ext = Path.GetExtension(path).ToLowerInvariant();
+            if (!File.Exists(path) && Array.IndexOf(_images, ext) < 0 && Array.IndexOf(_sounds, ext) < 0)
             {
                 Debug.LogError("Unable to open archive file: " + path);
                 return null;
@@ -94,9 +95,9 @@ namespace UnityEngine
         {
             string ext = Path.GetExtension(_path).ToLowerInvariant(), n = Path.GetFileNameWithoutExtension(_path);
             Object asset;
-            if (ext == ".png" || ext == ".jpg" || ext == ".jpeg" || ext == ".tga" || ext == ".psd")
+            if (Array.IndexOf(_images, ext) >= 0)
                 asset = new Sprite();
-            else if (_media.Contains(ext))
+            else if (Array.IndexOf(_sounds, ext) >= 0)
                 asset = new AudioClip();
             else if (ext == ".prefab")
                 asset = PrefabReader.ReadPrefab(File.ReadAllText(_path));
