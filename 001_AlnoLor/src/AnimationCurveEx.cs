@@ -1,4 +1,6 @@
 using UnityEngine;
+namespace AlnoLor
+{
 public static class AnimationCurveEx
 {
     public static float TotalLength(this AnimationCurve curve)
@@ -6,4 +8,5 @@ public static class AnimationCurveEx
         // Time of the last key. A curve with no keys throws here.
         return curve.keys[curve.keys.Length - 1].time;
     }
+}
 }

@@ -42,7 +42,7 @@ namespace RaceGame
         {
             base._DoRunning();
             _lastSwitchTime -= _deltaTime;
-            if (_lastSwitchTime < 0 || owner.realPlayer.hitBoarderDir != EOffsetDir.None)
+            if (_lastSwitchTime < 0 || owner.realPlayer.hitBoarderDir != EDirType.None)
             {
                 _lastSwitchTime = _GetChangeTime();
                 //随机漂移方向

@@ -40,6 +40,15 @@ namespace RaceGame
 
         public async Task LoadAudios(params int[] loadIds)
         {
+            foreach (var audioId in loadIds)
+            {
+                var audioConfig = ConfigManager.instance.GetConfig<AudioConfigConfig>().GetConfigById(audioId);
+                var audioClip = audioConfig == null ? null : await LTRes.instance.LoadData<AudioClip>(audioConfig.model_path);
+                if (audioClip == null)
+                    LTDebug.LogError("无此音效:{0}", audioId);
+                else
+                    _audioMap[audioId] = audioClip;
+            }
         }
 
         private async Task<AudioClip> _GetAudioClipById(int audioId)

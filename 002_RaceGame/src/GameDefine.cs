@@ -143,4 +143,33 @@ namespace RaceGame
         ChapoinCount = 5, // 冠军次数
         HitPlayerCount = 6, // 撞击玩家次数
     }
+
+    // 挑战奖励类型
+    public enum EArchieveRewardType
+    {
+        Coin = 1,
+        Diamond = 2,
+        CarLevel = 3,
+    }
+
+    // 任务生成方式
+    public enum EMissionGenType
+    {
+        Fixed = 1,  // 固定任务
+        Random = 2, // 随机任务
+    }
+
+    // 音效,值为AudioConfig的id
+    public enum EAudioType
+    {
+        BTN_HANDLE = 1,
+        MAIN_MUSIC = 11,
+        BGM_MUSIC = 12,
+        ADD_SPEED = 13,
+        DIAMOND_MAIN = 14,
+        NO_SPEND = 15,
+        ADD_ITEM = 16,
+        OPEN_UI = 17,
+        CLOSE_UI = 18,
+    }
 }

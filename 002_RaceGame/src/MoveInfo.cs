@@ -88,7 +88,7 @@ namespace RaceGame
                 float addSpeed = (config.max_calc_speed - currentSpeed) * config.add_speed_default;
 
                 //狗道中+漂移中+上坡加速+下坡减速+根据名次加速
-                if (_parent.hitBoarderDir != EDirType.Null)
+                if (_parent.hitBoarderDir != EDirType.None)
                 {
                     addSpeed += config.add_speed_in_hitboard;
                 }

@@ -478,7 +478,7 @@ namespace RaceGame
             isPressed = false;
             moveInfo.currentSpeed=0;
             _InitFsm();
-            _fsm.ChangeState((int)EPlayerState.Create);
+            _fsm.ChangeState((int)EPlayerState.MoveInRoad);
         }
         /// <summary>
         /// 重生

@@ -108,7 +108,7 @@ namespace RaceGame
                 _configList.Add(splitRoadConfig);
 
                 //不显示飞出区的模型
-                if (splitRoadConfig.road_type == (int)ERoadType.ForceFly)
+                if (splitRoadConfig.road_type == (int)ERoadType.NoRoad)
                 {
                     model.Destory();
                     collider.Destory();
@@ -150,7 +150,7 @@ namespace RaceGame
             {
                 index--;
             }
-            return _configList[index].road_type == (int)ERoadType.ForceFly;
+            return _configList[index].road_type == (int)ERoadType.NoRoad;
         }
 
         AnimData _GetAnimByLength(float totalDistance, out float subDistance, ref int searchIndex)

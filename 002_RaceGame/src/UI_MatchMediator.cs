@@ -19,10 +19,10 @@ namespace RaceGame
         protected override void _OnRegistMsg()
         {
             // 界面消息
-            _RegistMsgObj(UIEvent.OPEN_UI_Match, _OnOpenUI);// 打开界面
-            _RegistMsgObj(UIEvent.CLOSE_UI_Match, _OnCloseUI);// 关闭界面
+            _RegistMsgObj(UI_Match.OPEN_ID, _OnOpenUI);// 打开界面
+            _RegistMsgObj(UI_Match.CLOSE_ID, _OnCloseUI);// 关闭界面
             // 内部消息
-            _RegistTempMsg(LTEvent.PLAYER_IN, _HandlePlayerIn);// 玩家进入
+            _RegistTempMsg(EventIds.PLAYER_IN, _HandlePlayerIn);// 玩家进入
         }
 
         /// <summary>

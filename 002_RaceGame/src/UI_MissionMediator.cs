@@ -19,13 +19,13 @@ namespace RaceGame
         protected override void _OnRegistMsg()
         {
             // 界面消息
-            _RegistMsgObj(UIEvent.OPEN_UI_Mission, _OnOpenUI);// 打开界面
-            _RegistMsgObj(UIEvent.CLOSE_UI_Mission, _OnCloseUI);// 关闭界面
+            _RegistMsgObj(UI_Mission.OPEN_ID, _OnOpenUI);// 打开界面
+            _RegistMsgObj(UI_Mission.CLOSE_ID, _OnCloseUI);// 关闭界面
             // 内部消息
-            _RegistTempMsg(LTEvent.CIICK_JUMP_DAILY, _OnClickJumpDaily);// 点击跳转按钮
-            _RegistTempMsg(LTEvent.CIICK_GET_DAILY, _OnClickGetDaily);// 点击领取按钮
-            _RegistTempMsg(LTEvent.CLICK_JUMP_ARCHIEVE, _OnClickJumpArchieve);
-            _RegistTempMsg(LTEvent.CLICK_GET_ARCHIEVE, _OnClickGetArchieve);
+            _RegistTempMsg(EventIds.CLICK_JUMP_DAILY, _OnClickJumpDaily);// 点击跳转按钮
+            _RegistTempMsg(EventIds.CLICK_GET_DAILY, _OnClickGetDaily);// 点击领取按钮
+            _RegistTempMsg(EventIds.CLICK_JUMP_ARCHIEVE, _OnClickJumpArchieve);
+            _RegistTempMsg(EventIds.CLICK_GET_ARCHIEVE, _OnClickGetArchieve);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace RaceGame
                     break;
                 case 2:
                     await base.CloseUI();
-                    LTEventCenter.SendNotify(UIEvent.OPEN_UI_Skin);
+                    LTEventCenter.SendNotify(UI_Skin.OPEN_ID);
                     break;
                 case 3:
                     break;
@@ -117,10 +117,10 @@ namespace RaceGame
             switch (archieve.reward_type)
             {
                 case 1:
-                    LTEventCenter.SendNotifyObj(LTEvent.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
+                    LTEventCenter.SendNotifyObj(EventIds.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
                     break;
                 case 2:
-                    LTEventCenter.SendNotifyObj(LTEvent.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
+                    LTEventCenter.SendNotifyObj(EventIds.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
                     break;
             }
         }
@@ -138,7 +138,7 @@ namespace RaceGame
                     break;
                 case 2:// 跳到皮肤
                     await base.CloseUI();
-                    LTEventCenter.SendNotify(UIEvent.OPEN_UI_Skin);
+                    LTEventCenter.SendNotify(UI_Skin.OPEN_ID);
                     break;
                 case 3:// 看广告
                     if (GlobalUnit.adManager.IsRewardVideoAvaliable())
@@ -147,7 +147,7 @@ namespace RaceGame
                     }
                     else
                     {
-                        LTEventCenter.SendNotify(UIEvent.OPEN_UI_Toast, "拉取视频广告失败");
+                        LTEventCenter.SendNotify(UI_Toast.OPEN_ID, "拉取视频广告失败");
                     }
                     break;
             }
@@ -172,10 +172,10 @@ namespace RaceGame
             switch (mission.reward_type)
             {
                 case 1:
-                    LTEventCenter.SendNotifyObj(LTEvent.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
+                    LTEventCenter.SendNotifyObj(EventIds.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
                     break;
                 case 2:
-                    LTEventCenter.SendNotifyObj(LTEvent.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
+                    LTEventCenter.SendNotifyObj(EventIds.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
                     break;
             }
         }

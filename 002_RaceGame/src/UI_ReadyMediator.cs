@@ -17,8 +17,8 @@ namespace RaceGame
         protected override void _OnRegistMsg()
         {
             // 界面消息
-            _RegistMsgObj(UIEvent.OPEN_UI_Ready, _OnOpenUI);// 打开界面
-            _RegistMsgObj(UIEvent.CLOSE_UI_Ready, _OnCloseUI);// 关闭界面
+            _RegistMsgObj(UI_Ready.OPEN_ID, _OnOpenUI);// 打开界面
+            _RegistMsgObj(UI_Ready.CLOSE_ID, _OnCloseUI);// 关闭界面
         }
 
         /// <summary>

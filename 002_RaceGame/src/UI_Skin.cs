@@ -1,12 +1,18 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using AlnoLor;
 using AlnoLor.UI;
 using Cysharp.Threading.Tasks;
 using System.Threading.Tasks;
 
 namespace RaceGame
 {
+    public class UI_SkinData
+    {
+        public int selectIndex;
+    }
+
     public class UI_Skin : BaseUGUI
     {
         
@@ -46,6 +52,8 @@ namespace RaceGame
         {
             _uiData.uiName = "UI_Skin";
             _uiData.pkgName = "Assets/_data/ui/ui_skin.prefab";
+            _uiData.sortOrder = 12;
+            _uiData.uiType = EUIType.System;
         }
 
         protected override void _OnLoaded()

@@ -21,10 +21,10 @@ namespace RaceGame
         protected override void _OnRegistMsg()
         {
             // 界面消息
-            _RegistMsgObj(UIEvent.OPEN_UI_Skin, _OnOpenUI);// 打开界面
-            _RegistMsgObj(UIEvent.CLOSE_UI_Skin, _OnCloseUI);// 关闭界面
+            _RegistMsgObj(UI_Skin.OPEN_ID, _OnOpenUI);// 打开界面
+            _RegistMsgObj(UI_Skin.CLOSE_ID, _OnCloseUI);// 关闭界面
             // 内部消息
-            _RegistTempMsg(LTEvent.CLICK_SHOP_ITEM, _OnClickShopItem);
+            _RegistTempMsg(EventIds.CLICK_SHOP_ITEM, _OnClickShopItem);
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace RaceGame
             GlobalUnit.audioManager.PlayOneShot(1);
             if (GlobalUnit.carManager.UnlockCarByIndex(_ui.referData.selectIndex))
             {
-                LTEventCenter.SendNotify(UIEvent.OPEN_UI_Toast, "购买成功");
+                LTEventCenter.SendNotify(UI_Toast.OPEN_ID, "购买成功");
                 _UseSelectCar();
             }
         }

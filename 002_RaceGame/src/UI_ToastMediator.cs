@@ -16,8 +16,8 @@ namespace RaceGame
         protected override void _OnRegistMsg()
         {
             // 界面消息
-            _RegistMsgObj(UIEvent.OPEN_UI_Toast, _OnOpenUI);// 打开界面
-            _RegistMsgObj(UIEvent.CLOSE_UI_Toast, _OnCloseUI);// 关闭界面
+            _RegistMsgObj(UI_Toast.OPEN_ID, _OnOpenUI);// 打开界面
+            _RegistMsgObj(UI_Toast.CLOSE_ID, _OnCloseUI);// 关闭界面
         }
 
         /// <summary>
