@@ -23,7 +23,7 @@ namespace AlnoLor {
 
         public static async Task<DownloadHandler> GetDownloadHandler(string url) {
             if (string.IsNullOrEmpty(url)) {
-                LanvoRia.LogError("传入地址为空");
+                LTDebug.LogError("传入地址为空");
                 return null;
             }
             UnityWebRequest req = UnityWebRequest.Get(url);
@@ -31,12 +31,12 @@ namespace AlnoLor {
 
             // Every failure is logged and returns null, so callers see only null, not the reason.
             if (req.error != null) {
-                LanvoRia.LogError("地址无法打开:{0}:{1}", url, req.error);
+                LTDebug.LogError("地址无法打开:{0}:{1}", url, req.error);
                 return null;
             }
 
             if (req.isNetworkError || req.isHttpError) {
-                LanvoRia.LogError("服务器状态错误:{0}", req.responseCode);
+                LTDebug.LogError("服务器状态错误:{0}", req.responseCode);
                 return null;
             }
             return req.downloadHandler;
