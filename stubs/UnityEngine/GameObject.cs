@@ -167,7 +167,12 @@ namespace UnityEngine
             foreach (var child in transform._children.ToArray())
                 child.gameObject._DestroyTree();
             foreach (var c in _components.ToArray())
-                c._DestroyNow();
+            {
+                if (c is Transform)
+                    c._destroyed = true;
+                else
+                    c._DestroyNow();
+            }
             _destroyed = true;
             _all.Remove(this);
         }

@@ -1,20 +1,10 @@
-// Stand-in for Unity's Canvas, Renderer, TrailRenderer, Texture and RenderTexture: settings kept, nothing drawn.
+// Stand-in for Unity's Canvas, Texture and RenderTexture: settings kept, nothing drawn.
 namespace UnityEngine
 {
     public sealed class Canvas : Behaviour
     {
         public bool overrideSorting;
         public int sortingOrder;
-    }
-
-    public class Renderer : Component
-    {
-        public int sortingOrder;
-    }
-
-    public sealed class TrailRenderer : Renderer
-    {
-        public bool emitting = true;
     }
 
     public class Texture : Object
