@@ -12,7 +12,8 @@ namespace RaceGame.Host
     /// <summary>
     /// Builds the start scene in code, then reads typed commands and runs each one between frames:
     /// frames run only on wait. Logs go to standard error, what show prints to standard output.
-    /// Options: --save DIR (persistentDataPath; default RaceGame under the user's local app data).
+    /// Options: --save DIR (persistentDataPath; default RaceGame under the user's local app data),
+    /// --update-url URL (a hot update first, from the folder served there; see the README).
     /// </summary>
     static class Program
     {
@@ -21,18 +22,26 @@ namespace RaceGame.Host
         static int Main(string[] args)
         {
             string save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RaceGame");
-            if (args.Length == 2 && args[0] == "--save")
+            string updateUrl = null;
+            for (int i = 0; i < args.Length; i += 2)
             {
-                save = args[1];
-            }
-            else if (args.Length != 0)
-            {
-                Console.Error.WriteLine("usage: Host [--save DIR]");
-                return 2;
+                if (i + 1 < args.Length && args[i] == "--save")
+                {
+                    save = args[i + 1];
+                }
+                else if (i + 1 < args.Length && args[i] == "--update-url")
+                {
+                    updateUrl = args[i + 1].TrimEnd('/');
+                }
+                else
+                {
+                    Console.Error.WriteLine("usage: Host [--save DIR] [--update-url URL]");
+                    return 2;
+                }
             }
             Directory.CreateDirectory(save);
             Application.SetPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), save);
-            BuildScene();
+            BuildScene(updateUrl);
             string line;
             while (Application.isPlaying && (line = Console.ReadLine()) != null)
             {
@@ -51,7 +60,7 @@ namespace RaceGame.Host
             return 0;
         }
 
-        static void BuildScene()
+        static void BuildScene(string updateUrl)
         {
             var cam = new GameObject("UICamera").AddComponent<Camera>();
             var root = Node<UIRoot>("UIRoot", null);
@@ -71,8 +80,15 @@ namespace RaceGame.Host
             logo.btn_confirm = Node<Button>("btn_confirm", logo.confirmDialog.transform);
             logo.btn_cancel = Node<Button>("btn_cancel", logo.confirmDialog.transform);
 
-            // MainStart joins once the game's files are in the build:
-            // new GameObject("MainStart").AddComponent<MainStart>();
+            var main = new GameObject("MainStart");
+            if (updateUrl != null)
+            {
+                // LTStart asks it before the game starts.
+                var update = main.AddComponent<AlnoLor.LTUpdateComponent>();
+                update.enableUpdate = true;
+                update.updateUrl = updateUrl;
+            }
+            main.AddComponent<MainStart>();
         }
 
         static T Node<T>(string name, Transform parent) where T : Component

@@ -2,6 +2,7 @@
 using System;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 
 namespace UnityEngine.Networking
 {
@@ -18,12 +19,23 @@ namespace UnityEngine.Networking
     }
 
     /// <summary>
-    /// The request runs on the thread pool and completes on the main thread, in the frame loop. Only loopback
-    /// addresses are served: any other fails as a network error.
+    /// The request runs on the thread pool and completes on the main thread, in the frame loop. While one is in
+    /// flight a frame lasts its real time, as in Unity, so a download spans frames. Only loopback addresses are
+    /// served: any other fails as a network error.
     /// </summary>
     public class UnityWebRequest
     {
         static readonly HttpClient _client = new HttpClient();
+        static int _inFlight;
+
+        static UnityWebRequest()
+        {
+            StandInLoop.onAfterLateUpdate += () =>
+            {
+                if (Volatile.Read(ref _inFlight) > 0)
+                    Thread.Sleep((int)(StandInLoop.frameTime * 1000));
+            };
+        }
 
         public string url { get; private set; }
         public DownloadHandler downloadHandler { get; private set; }
@@ -40,6 +52,7 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            Interlocked.Increment(ref _inFlight);
             _Send(op);
             return op;
         }
@@ -67,6 +80,7 @@ namespace UnityEngine.Networking
                 isNetworkError = true;
                 error = e.Message;
             }
+            Interlocked.Decrement(ref _inFlight);
             StandInLoop._Post(op.SetDone);
         }
     }
