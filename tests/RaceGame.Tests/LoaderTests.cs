@@ -36,6 +36,7 @@ namespace RaceGame.Tests
                 Action boot = async () =>
                 {
                     await LTRes.Init();
+                    await LTRes.instance.Init(); // on this test's paths, whichever test made the loader
                     ConfigManager.instance.AutoAddNeedConfig();
                     ConfigManager.instance.LoadAll(() => loaded = true);
                     game = await LTRes.instance.LoadData<GameConfigData>("Assets/_data/config/game_config.asset");
