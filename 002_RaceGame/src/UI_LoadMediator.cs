@@ -51,7 +51,7 @@ namespace RaceGame
 
             MonoHelper.instance.AddAction(EActionType.Update, _OnUpdate);
 
-            _remainTime = GlobalUnit.gameConfig.noticeSwitchTime;
+            _remainTime = GlobalUnit.gameConfig != null ? GlobalUnit.gameConfig.noticeSwitchTime : 0; // 首次启动时配置尚在加载
             _cacheId = Random.Range(0, _notice_list.Length);
             _ui.text_tip.text = _notice_list[_cacheId];
         }
@@ -69,7 +69,7 @@ namespace RaceGame
             _ui.hprogress_load.value = Mathf.Lerp(_ui.hprogress_load.value, targetProgress, 0.5f);
 
             _remainTime -= Time.deltaTime;
-            if (_remainTime < 0)
+            if (_remainTime < 0 && GlobalUnit.gameConfig != null)
             {
                 _remainTime = GlobalUnit.gameConfig.noticeSwitchTime;
                 var newId = Random.Range(0, _notice_list.Length);
