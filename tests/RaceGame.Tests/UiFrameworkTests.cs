@@ -182,7 +182,7 @@ namespace RaceGame.Tests
             };
             using (var host = Process.Start(info))
             {
-                host.StandardInput.Write("wait 0.1\nclick *nothing\nshow\n");
+                host.StandardInput.Write("wait 0.02\nclick *nothing\nshow\n");
                 host.StandardInput.Close();
                 string output = host.StandardOutput.ReadToEnd();
                 string log = host.StandardError.ReadToEnd();
