@@ -138,6 +138,9 @@ namespace RaceGame.Host
                     field.text = parts.Length > 2 ? parts[2] : "";
                     field.onEndEdit.Invoke(field.text);
                     break;
+                case "skipad":
+                    ByteDance.Union.RewardVideoAd.skipNext = true;
+                    break;
                 case "show":
                     Show();
                     break;
