@@ -187,7 +187,7 @@ namespace RaceGame.Host
             }
         }
 
-        /// <summary>The open UIs, then each active UI object indented by depth with its text, value or fill.</summary>
+        /// <summary>The open UIs, then each active UI object indented by depth with its text, value, fill or animation.</summary>
         static void Show()
         {
             Console.WriteLine("open: " + string.Join(", ", UIManager.instance.GetOpenUINames()));
@@ -207,6 +207,10 @@ namespace RaceGame.Host
                     line += " value=" + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
                 if (image != null && image.type == Image.Type.Filled)
                     line += " fill=" + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture);
+                // A state other than the view's enter/exit (a hint's animation).
+                var anim = t.GetComponent<Animator>();
+                if (anim != null && anim.stateName != null && anim.stateName != "enter" && anim.stateName != "exit")
+                    line += " anim=" + anim.stateName;
                 Console.WriteLine(line);
             }
         }

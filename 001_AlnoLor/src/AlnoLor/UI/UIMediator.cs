@@ -183,6 +183,9 @@ namespace AlnoLor.UI
                 _firstShowed = true;
                 _OnFirstShowed();
             }
+            // Enter first, so that a state the view plays on show (a hint's hand) stands.
+            var anim = _ui.uiData.animData;
+            anim.PlayAnim(anim.enterName);
             _ui._Showed();
             _OnShowed();
             _PlayEnter(++_showCount);
@@ -191,7 +194,6 @@ namespace AlnoLor.UI
         async void _PlayEnter(int showId)
         {
             var anim = _ui.uiData.animData;
-            anim.PlayAnim(anim.enterName);
             if (anim.enterTime > 0)
             {
                 await Awaiters.Seconds(anim.enterTime);
