@@ -151,16 +151,21 @@ namespace RaceGame.Host
             return true;
         }
 
-        /// <summary>The last active UI object in tree order whose path ends in name (stars left off).</summary>
+        /// <summary>The last active UI object in tree order whose path ends in name (stars left off);
+        /// name#N picks the N-th of them instead (from 1), e.g. a row of a list.</summary>
         static GameObject Find(string name)
         {
             name = name.Replace("*", "");
+            int hash = name.LastIndexOf('#'), pick = hash > 0 ? int.Parse(name.Substring(hash + 1)) : 0;
+            name = hash > 0 ? name.Substring(0, hash) : name;
             GameObject found = null;
             foreach (var node in Active(_uiRoot, ""))
             {
-                if (node.Key == name || node.Key.EndsWith("/" + name, StringComparison.Ordinal))
+                if ((node.Key == name || node.Key.EndsWith("/" + name, StringComparison.Ordinal)) && --pick <= 0)
                 {
                     found = node.Value.gameObject;
+                    if (pick == 0)
+                        break;
                 }
             }
             if (found == null)

@@ -67,8 +67,8 @@ namespace RaceGame
         {
             if(this._isRewarded)
             {
-                this._onRewarded?.Invoke();
                 GlobalUnit.missionManager.RecordMissionCount(EMissionType.WatchAd);
+                this._onRewarded?.Invoke();
             }
             else
             {

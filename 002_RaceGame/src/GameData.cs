@@ -4,6 +4,12 @@ using UnityEngine.SceneManagement;
 using AlnoLor;
 namespace RaceGame
 {
+    // LitJson writes the int keys as strings and cannot read them back: it adds each key as a string, its value as JsonData.
+    internal class TryCountDict : Dictionary<int, int>, System.Collections.IDictionary
+    {
+        void System.Collections.IDictionary.Add(object key, object value) { Add(int.Parse((string)key), (int)(LitJson.JsonData)value); }
+    }
+
     internal class GameData
     {
         public int coinCount;
@@ -30,7 +36,7 @@ namespace RaceGame
         public System.Collections.Generic.List<int> _missionProgress;
         public System.Collections.Generic.List<int> _finishedArchieve;
         
-        public Dictionary<int,int> tryUnlockDict;
+        public TryCountDict tryUnlockDict;
         public long _lastUserGuideShowTick;
         public bool shouldShowUserGuide;
 
@@ -66,7 +72,7 @@ namespace RaceGame
             }
             if(tryUnlockDict == null)
             {
-                tryUnlockDict = new Dictionary<int, int>();
+                tryUnlockDict = new TryCountDict();
             }
             
            System.DateTime lastShowDate = new System.DateTime(_lastUserGuideShowTick);

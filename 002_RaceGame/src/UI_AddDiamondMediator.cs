@@ -99,6 +99,7 @@ namespace RaceGame
             _lastWatchTime = Time.time;
             int rewardCount = Random.Range(GlobalUnit.gameConfig.adRewardDiamondMin, GlobalUnit.gameConfig.adRewardDiamondMax);
             GlobalUnit.gameData.diamondCount += rewardCount;
+            GlobalUnit.SaveAllData();
             LTEventCenter.SendNotifyObj("COLLECT_DIAMONDS", new object[]
             {
                 _ui.btn_watchad.GetComponent<RectTransform>(),

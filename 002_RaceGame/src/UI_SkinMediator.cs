@@ -132,6 +132,7 @@ namespace RaceGame
             if (GlobalUnit.carManager.UnlockCarByIndex(_ui.referData.selectIndex))
             {
                 LTEventCenter.SendNotify(UI_Toast.OPEN_ID, "购买成功");
+                LTEventCenter.SendNotify(EventIds.UPDATE_TOPINFO);
                 _UseSelectCar();
             }
         }
