@@ -72,7 +72,7 @@ namespace RaceGame
                 return null;
             }
 
-            _audioMap.Add(audioId, audioClip);
+            _audioMap[audioId] = audioClip;
             LTDebug.Log("检测到未预先加载特效ID：{0}", audioId);
             return audioClip;
         }

@@ -16,8 +16,10 @@ namespace UnityEngine.UI
         public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
 
         public Sprite sprite;
-        public Type type;
+        [SerializeField] Type m_Type;
         [SerializeField] float m_FillAmount = 1f;
+
+        public Type type { get { return m_Type; } set { m_Type = value; } }
 
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
