@@ -17,8 +17,13 @@ namespace UnityEngine.UI
 
         public Sprite sprite;
         [SerializeField] Type m_Type;
+<<<<<<< HEAD
         public Type type { get { return m_Type; } set { m_Type = value; } }
+=======
+>>>>>>> 94ce757
         [SerializeField] float m_FillAmount = 1f;
+
+        public Type type { get { return m_Type; } set { m_Type = value; } }
 
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
