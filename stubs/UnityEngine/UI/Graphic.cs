@@ -17,10 +17,6 @@ namespace UnityEngine.UI
 
         public Sprite sprite;
         [SerializeField] Type m_Type;
-<<<<<<< HEAD
-        public Type type { get { return m_Type; } set { m_Type = value; } }
-=======
->>>>>>> 94ce757
         [SerializeField] float m_FillAmount = 1f;
 
         public Type type { get { return m_Type; } set { m_Type = value; } }
