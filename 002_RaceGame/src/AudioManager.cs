@@ -90,6 +90,7 @@ namespace RaceGame
             var audioClip = await _GetAudioClipById(audioId);
             if (audioClip == null)
                 return;
+            StopAudio(audioId);
             if (_loopAudioSources.Count > 0)
             {
                 var audioSource = _loopAudioSources.Pop();
