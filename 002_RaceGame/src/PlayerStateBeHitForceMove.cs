@@ -77,7 +77,7 @@ namespace RaceGame
                     _nextState = EPlayerState.MoveInRoad;
                 }
             }
-            owner.moveInfo.xSpeed = owner.moveInfo.xSpeed - toX;
+            owner.moveInfo.xSpeed = (toX - owner.moveInfo.xOffset) / _deltaTime;
             owner.moveInfo.lastXOffset = owner.moveInfo.xOffset;
             owner.moveInfo.xOffset = toX;
             owner.moveInfo.moveDistance += _deltaTime * owner.moveInfo.currentSpeed;

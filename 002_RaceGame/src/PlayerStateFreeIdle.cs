@@ -12,8 +12,9 @@ namespace RaceGame
         protected override void _DoEnter(BasePlayerState exitState)
         {
             base._DoEnter(exitState);
-            if (owner.isMainPlayer)
+            if (owner.isMainPlayer && !owner.isEnded)
             {
+                owner.isEnded = true;
                 GlobalUnit.gameManager.OpenEndPanel();
                 GlobalUnit.gameManager.followCamera.SwitchModel(EFollowType.EndRotate);
             }
