@@ -67,6 +67,7 @@ namespace RaceGame
             }
             GlobalUnit.gameData.diamondCount -= GlobalUnit.gameConfig.rebornCost;
             GlobalUnit.SaveAllData();
+            LTEventCenter.SendNotify(EventIds.UPDATE_TOPINFO);
             GlobalUnit.gameManager.Reborn();
 
             await CloseUI();
