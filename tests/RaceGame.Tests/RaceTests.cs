@@ -302,11 +302,12 @@ namespace RaceGame.Tests
             RunUntil(() => IsOpen("UI_Dead"), 10);
             var dead = Ui<UI_Dead>();
             Assert.True(dead.btn_reborn.interactable);
+            int diamonds = GlobalUnit.gameData.diamondCount; // 50 and any picked up on the way
             StandInPointer.Click(dead.btn_reborn.gameObject);
-            RunUntil(() => IsOpen("UI_Fight"), 2);
-            Assert.Equal(30, GlobalUnit.gameData.diamondCount);
-            Assert.Equal("30", Ui<UI_Topinfo>().item_diamond.text_value.text);
+            Assert.Equal(diamonds - 20, GlobalUnit.gameData.diamondCount);
+            Assert.Equal((diamonds - 20).ToString(), Ui<UI_Topinfo>().item_diamond.text_value.text);
             Assert.Equal(1, GlobalUnit.gameData.rebornCount);
+            RunUntil(() => IsOpen("UI_Fight"), 2);
             Assert.False(IsOpen("UI_Dead"));
 
             // Falling again while a car finishes: the dead screen outlasts the end of the race.
@@ -315,10 +316,11 @@ namespace RaceGame.Tests
             FinishNext();
             RunUntil(() => IsOpen("UI_Dead"), 10);
             RunUntil(() => Game.isTimeOut, 5);
+            diamonds = GlobalUnit.gameData.diamondCount;
             StandInPointer.Click(dead.btn_reborn.gameObject);
             StandInLoop.RunFor(0.2f);
             Assert.Equal("游戏已结束", Ui<UI_Toast>().text_hint.text);
-            Assert.Equal(30, GlobalUnit.gameData.diamondCount);
+            Assert.Equal(diamonds, GlobalUnit.gameData.diamondCount);
             Assert.True(IsOpen("UI_Dead"));
             StandInPointer.Click(dead.text_continue.gameObject);
             RunUntil(() => IsOpen("UI_End"), 2);
