@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -15,23 +14,9 @@ namespace RaceGame.Tests
         // Runs the host on a save folder with typed commands; gives what each show printed.
         static string[] RunHost(string save, string commands)
         {
-            var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --save \"" + save + "\"")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            using (var host = Process.Start(info))
-            {
-                var log = host.StandardError.ReadToEndAsync();
-                host.StandardInput.Write(commands);
-                host.StandardInput.Close();
-                string output = host.StandardOutput.ReadToEnd();
-                host.WaitForExit();
-                Assert.Equal(0, host.ExitCode);
-                Assert.DoesNotContain("NullReferenceException", log.Result);
-                return output.Replace("\r", "").Split("open: ", StringSplitOptions.RemoveEmptyEntries);
-            }
+            var (output, log) = HostProcess.Run(save, commands);
+            Assert.DoesNotContain("NullReferenceException", log);
+            return output.Split("open: ", StringSplitOptions.RemoveEmptyEntries);
         }
 
         // n drags of dx pixels on the race screen, a frame or two apart (a paused step moves one frame a drag).

@@ -38,13 +38,7 @@ namespace RaceGame.Tests
 
             public Host(string save)
             {
-                var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --save \"" + save + "\"")
-                {
-                    RedirectStandardInput = true,
-                    RedirectStandardOutput = true,
-                    RedirectStandardError = true,
-                };
-                _host = Process.Start(info);
+                _host = HostProcess.Start(save);
                 _log = _host.StandardError.ReadToEndAsync();
             }
 

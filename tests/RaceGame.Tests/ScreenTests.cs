@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using AlnoLor;
@@ -21,24 +20,10 @@ namespace RaceGame.Tests
         // Runs the host with typed commands; gives each show's print (from its "open:" line on) and the log.
         static (string[] shows, string log) Run(string save, string commands)
         {
-            var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --save \"" + save + "\"")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            using (var host = Process.Start(info))
-            {
-                var log = host.StandardError.ReadToEndAsync();
-                host.StandardInput.Write(commands + "quit\n");
-                host.StandardInput.Close();
-                string output = host.StandardOutput.ReadToEnd().Replace("\r", "");
-                host.WaitForExit();
-                Assert.Equal(0, host.ExitCode);
-                if (!commands.StartsWith(RaceThenStart)) // what a race logs is the race's
-                    Assert.DoesNotContain("Exception", log.Result);
-                return (output.Split("open: ", StringSplitOptions.RemoveEmptyEntries), log.Result);
-            }
+            var (output, log) = HostProcess.Run(save, commands + "quit\n");
+            if (!commands.StartsWith(RaceThenStart)) // what a race logs is the race's
+                Assert.DoesNotContain("Exception", log);
+            return (output.Split("open: ", StringSplitOptions.RemoveEmptyEntries), log);
         }
 
         static GameData Load(string save)

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using AlnoLor;
@@ -16,27 +15,6 @@ namespace RaceGame.Tests
 
         static string NewSave() { return Path.Combine(Path.GetTempPath(), "rg-start-" + Guid.NewGuid().ToString("N")); }
 
-        // Runs the host on a save folder with typed commands; gives what it printed and its log.
-        static (string output, string log) RunHost(string save, string commands)
-        {
-            var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --save \"" + save + "\"")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            using (var host = Process.Start(info))
-            {
-                var log = host.StandardError.ReadToEndAsync();
-                host.StandardInput.Write(commands);
-                host.StandardInput.Close();
-                string output = host.StandardOutput.ReadToEnd();
-                host.WaitForExit();
-                Assert.Equal(0, host.ExitCode);
-                return (output.Replace("\r", ""), log.Result);
-            }
-        }
-
         static string Line(string output, string node)
         {
             return output.Split('\n').FirstOrDefault(l => l.TrimStart().StartsWith(node + " ") || l.Trim() == node);
@@ -46,7 +24,7 @@ namespace RaceGame.Tests
         public void StartReachesTheMainScreen()
         {
             string save = NewSave();
-            var (output, log) = RunHost(save, "wait 5\nshow\n");
+            var (output, log) = HostProcess.Run(save, "wait 5\nshow\n");
 
             string open = output.Split('\n')[0];
             Assert.Contains("UI_Main", open);
@@ -73,7 +51,7 @@ namespace RaceGame.Tests
         public void SaveIsReadBackAfterARestart()
         {
             string save = NewSave();
-            RunHost(save, "wait 5\ntype input_name Racer7\nquit\n");
+            HostProcess.Run(save, "wait 5\ntype input_name Racer7\nquit\n");
 
             // The name typed on the main screen is in the save; coins and diamonds are put beside it.
             StandInLoop.Reset();
@@ -85,7 +63,7 @@ namespace RaceGame.Tests
             LTLocalData.instance.SaveObj(SaveKey, data);
             LTLocalData.instance.SaveAll();
 
-            var (output, _) = RunHost(save, "wait 5\nshow\n");
+            var (output, _) = HostProcess.Run(save, "wait 5\nshow\n");
             Assert.Equal("input_name input=\"Racer7\"", Line(output, "input_name").Trim());
             Assert.Contains("text_value \"1234\"", output);
             Assert.Contains("text_value \"56\"", output);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using AlnoLor;
 using AlnoLor.UI;
@@ -174,23 +173,9 @@ namespace RaceGame.Tests
         public void HostShowsStartSceneAndTakesCommands()
         {
             string dir = Path.Combine(Path.GetTempPath(), "rg-host-" + Guid.NewGuid().ToString("N"));
-            var info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Host.dll") + "\" --save \"" + dir + "\"")
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            using (var host = Process.Start(info))
-            {
-                host.StandardInput.Write("wait 0.02\nclick *nothing\nshow\n");
-                host.StandardInput.Close();
-                string output = host.StandardOutput.ReadToEnd();
-                string log = host.StandardError.ReadToEnd();
-                host.WaitForExit();
-                Assert.Equal(0, host.ExitCode);
-                Assert.Contains("UIRoot\n  ui_logo\n    progress_load\n      fill fill=0\n", output.Replace("\r", ""));
-                Assert.Contains("no active UI object nothing", log);
-            }
+            var (output, log) = HostProcess.Run(dir, "wait 0.02\nclick *nothing\nshow\n");
+            Assert.Contains("UIRoot\n  ui_logo\n    progress_load\n      fill fill=0\n", output);
+            Assert.Contains("no active UI object nothing", log);
         }
     }
 }
