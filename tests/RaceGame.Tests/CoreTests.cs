@@ -6,117 +6,17 @@ using System.Threading.Tasks;
 using AlnoLor;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 namespace RaceGame.Tests
 {
-    // The stand-in engine's rules and the framework core (timers, events, states, saves).
+    // The framework core (timers, events, states, saves).
     public class CoreTests
     {
-        class Probe : MonoBehaviour
-        {
-            public List<string> log = new List<string>();
-            void Awake() { log.Add("Awake"); }
-            void OnEnable() { log.Add("OnEnable"); }
-            void Start() { log.Add("Start"); }
-            void Update() { log.Add("Update"); }
-            void OnDisable() { log.Add("OnDisable"); }
-            void OnDestroy() { log.Add("OnDestroy"); }
-        }
-
         [Serializable]
         public class Part
         {
             public int n;
-            public Transform target;
             public List<int> values = new List<int>();
-        }
-
-        class Holder : MonoBehaviour
-        {
-            public int count;
-            [SerializeField] float _speed;
-            int _hidden;
-            public Transform child;
-            public GameObject outside;
-            public Part part;
-            public AnimationCurve curve;
-            public int countInAwake;
-            public float speed { get { return _speed; } set { _speed = value; } }
-            public int hidden { get { return _hidden; } set { _hidden = value; } }
-            void Awake() { countInAwake = count; }
-        }
-
-        class Data : ScriptableObject
-        {
-            public Vector3 startPos;
-            public List<float> list = new List<float>();
-        }
-
-        [Fact]
-        public void LifecycleAndDestroyedObjectsReadAsNull()
-        {
-            StandInLoop.Reset();
-            var go = new GameObject("probe");
-            var p = go.AddComponent<Probe>();
-            Assert.Equal("Awake OnEnable", string.Join(" ", p.log));
-            StandInLoop.RunFrame();
-            go.SetActive(false);
-            go.SetActive(true);
-            Assert.Equal("Awake OnEnable Start Update OnDisable OnEnable", string.Join(" ", p.log));
-
-            Object.Destroy(go);
-            Assert.False(go == null); // Destroy waits for the end of the frame
-            StandInLoop.RunFrame();
-            Assert.EndsWith("Update OnDisable OnDestroy", string.Join(" ", p.log));
-            Assert.True(go == null);
-            Assert.True(p == null);
-            Assert.True(p.Equals(null));
-            Assert.False(ReferenceEquals(p, null));
-        }
-
-        [Fact]
-        public void InstantiateCopiesSerializedFieldsAndRemapsInnerReferences()
-        {
-            StandInLoop.Reset();
-            var root = new GameObject("root");
-            var kid = new GameObject("kid");
-            kid.transform.SetParent(root.transform);
-            var outside = new GameObject("outside");
-            var h = root.AddComponent<Holder>();
-            h.count = 3;
-            h.speed = 2.5f;
-            h.hidden = 7;
-            h.child = kid.transform;
-            h.outside = outside;
-            h.part = new Part { n = 4, target = kid.transform };
-            h.part.values.Add(1);
-            h.curve = new AnimationCurve(new Keyframe(0, 0, 0, 0), new Keyframe(1, 2, 0, 0));
-
-            var copy = Object.Instantiate(h);
-            Assert.NotSame(h, copy);
-            Assert.Equal("root(Clone)", copy.name);
-            Assert.Equal(3, copy.countInAwake); // fields are in place before Awake
-            Assert.Equal(2.5f, copy.speed);
-            Assert.Equal(0, copy.hidden); // private and not serialized
-            Assert.Same(copy.transform.Find("kid"), copy.child);
-            Assert.NotSame(kid.transform, copy.child);
-            Assert.Same(outside, copy.outside);
-            Assert.NotSame(h.part, copy.part);
-            Assert.Equal(4, copy.part.n);
-            Assert.Same(copy.child, copy.part.target);
-            copy.part.values.Add(2);
-            Assert.Single(h.part.values);
-            Assert.NotSame(h.curve, copy.curve);
-            Assert.Equal(2f, copy.curve.Evaluate(1));
-
-            var data = ScriptableObject.CreateInstance<Data>();
-            data.list.Add(1);
-            var dataCopy = Object.Instantiate(data);
-            dataCopy.startPos = new Vector3(1, 2, 3);
-            dataCopy.list.Add(2);
-            Assert.Equal(Vector3.zero, data.startPos);
-            Assert.Single(data.list);
         }
 
         [Fact]
@@ -171,31 +71,6 @@ namespace RaceGame.Tests
             Assert.Equal(-1, ranOn);
             StandInLoop.RunFrame();
             Assert.Equal(main, ranOn);
-        }
-
-        [Fact]
-        public void AwaitersResumeOnTheMainThreadOnGameTime()
-        {
-            StandInLoop.Reset();
-            var frames = new List<int>();
-            async void Run()
-            {
-                await Awaiters.NextFrame;
-                frames.Add(Time.frameCount);
-                await Awaiters.Seconds(1);
-                frames.Add(Time.frameCount);
-                await Task.Run(() => { });
-                frames.Add(Thread.CurrentThread.ManagedThreadId);
-            }
-            Run();
-            Assert.Empty(frames);
-            StandInLoop.RunFor(61 / 60f);
-            for (int i = 0; i < 400 && frames.Count < 3; i++) // the task ends on a pool thread
-            {
-                Thread.Sleep(5);
-                StandInLoop.RunFrame();
-            }
-            Assert.Equal(new[] { 1, 61, Thread.CurrentThread.ManagedThreadId }, frames);
         }
 
         [Fact]

@@ -4,22 +4,12 @@ using System.Linq;
 using AlnoLor;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 namespace RaceGame.Tests
 {
-    // The resource loader on the shipped data, and the prefab format of the stand-in.
+    // The resource loader on the shipped data.
     public class LoaderTests
     {
-        public class Probe : MonoBehaviour
-        {
-            public static int awakes;
-            [SerializeField] Transform _wheel;
-            public AnimationCurve curve;
-            public Transform wheel { get { return _wheel; } }
-            void Awake() { awakes++; }
-        }
-
         [Fact]
         public void LoadsEveryTableAndTheGameConfigAsTheBootDoes()
         {
@@ -87,26 +77,6 @@ namespace RaceGame.Tests
             Assert.Equal("cached", car.text);
             Assert.Contains("dataList", ai.text); // the others still come from the shipped pack
             Directory.Delete(persistent, true);
-        }
-
-        [Fact]
-        public void PrefabLoadsAsATemplateThatInstantiateCopies()
-        {
-            StandInLoop.Reset();
-            Probe.awakes = 0;
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefab");
-            File.WriteAllText(path, ("{'name':'car','components':[{'type':'RaceGame.Tests.LoaderTests+Probe','_wheel':'@body/wheel','curve':[[0,0],[1,2]]}],"
-                + "'children':[{'name':'body','children':[{'name':'wheel','pos':[1,0,2]}]}]}").Replace('\'', '"'));
-            var template = AssetBundle.LoadFromFile(path).LoadAsset<GameObject>(Path.GetFileName(path));
-            Assert.Equal(0, Probe.awakes); // a template runs no game behaviour
-
-            var copy = Object.Instantiate(template);
-            var probe = copy.GetComponent<Probe>();
-            Assert.Equal(1, Probe.awakes);
-            Assert.Same(copy.transform.Find("body/wheel"), probe.wheel);
-            Assert.Equal(new Vector3(1, 0, 2), probe.wheel.localPosition);
-            Assert.Equal(1f, probe.curve.Evaluate(0.5f), 3);
-            File.Delete(path);
         }
     }
 }

@@ -140,13 +140,6 @@ namespace RaceGame.Tests
             LTEventCenter.SendNotify("OPEN_UI_TestMain", "p2");
             Assert.Equal(new[] { "click", "drag 5,-3", "closed", "open", "refresh", "viewShowed", "showed p2" }, view.steps);
             Assert.True(view.uiData.rootObj.activeSelf);
-
-            // A reset world starts the mediator over: a new view, loaded and shown for the first time again.
-            StartScene();
-            view = UIManager.instance.Get<MainView>();
-            LTEventCenter.SendNotify("OPEN_UI_TestMain", "p3");
-            RunUntil(() => view.steps.Contains("showed p3"));
-            Assert.Equal(new[] { "open", "loaded", "refresh", "firstShowed", "viewShowed", "showed p3" }, view.steps);
         }
 
         [Fact]

@@ -38,18 +38,6 @@ namespace AlnoLor.UI
 
         private UIManager()
         {
-            // A reset of the stand-in world (between tests) destroys every view.
-            UnityEngine.StandInLoop.onReset += delegate ()
-            {
-                _preloadCount = 0;
-                foreach (var mediator in _mediators)
-                {
-                    if (mediator.ui != null)
-                    {
-                        mediator._Reset();
-                    }
-                }
-            };
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace AlnoLor.UI
         internal abstract bool isOpen { get; }
         internal abstract void _Init();
         internal abstract Task _Preload();
-        internal abstract void _Reset();
     }
 
     /// <summary>
@@ -51,22 +50,6 @@ namespace AlnoLor.UI
         {
             _ui = new T();
             _OnRegistMsg();
-        }
-
-        // After the stand-in world's reset (tests) every view is gone: start over with a new one.
-        internal override void _Reset()
-        {
-            if (_isOpen)
-            {
-                foreach (var msg in _tempMsgs)
-                {
-                    LTEventCenter.Remove(msg.Key, msg.Value);
-                }
-            }
-            _ui = new T();
-            _isOpen = _firstShowed = _showAfterLoad = _closeAfterLoad = false;
-            _loadTask = null;
-            _closeTask = Task.CompletedTask;
         }
 
         protected abstract void _OnRegistMsg();
