@@ -433,6 +433,8 @@ namespace RaceGame
         // 打开本局的结算界面
         public void OpenEndPanel()
         {
+            // 结算前刷新排名（暂停时不会刷新）
+            _UpdateRank();
             LTEventCenter.SendNotify("CLOSE_UI_UserGuide");
             LTEventCenter.SendNotify("CLOSE_UI_Fight");
             LTEventCenter.SendNotify("CLOSE_UI_EndNotice");

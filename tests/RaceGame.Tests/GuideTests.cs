@@ -42,6 +42,14 @@ namespace RaceGame.Tests
             Assert.Contains("ui_force_guide anim=" + anim + "\n    text_hint \"" + text + "\"", screen);
         }
 
+        static void AssertSkipWon(string screen)
+        {
+            Assert.StartsWith("UI_End", screen);
+            Assert.Contains("text_rank \"第1名\"", screen);
+            Assert.Contains("img_title_win", screen);
+            Assert.Contains("text_reward_coin \"50\"", screen);
+        }
+
         [Fact]
         public void TutorialPlaysThroughToAWinAndTheNextStartIsARace()
         {
@@ -89,21 +97,23 @@ namespace RaceGame.Tests
         {
             string save = NewSave();
             var shows = RunHost(save, "wait 5\nclick btn_start\nwait 12\nshow\nclick btn_close\nwait 1\nshow\nclick btn_get\nwait 3\n"
+                + "click btn_set\nwait 1\nclick btn_guide\nwait 12\nclick btn_close\nwait 1\nshow\nclick btn_get\nwait 3\n"
                 + "click btn_start\nwait 7.5\nshow\npress ui_fight/img_bg\nwait 0.2\nshow\nrelease ui_fight/img_bg\nwait 5.2\nshow\n"
                 + "click ui_user_guide/img_bg\nwait 0.5\nshow\n");
             string[] open = shows.Select(s => s.Split('\n')[0]).ToArray();
 
             AssertHint(shows[0], ForceGuideConfig.noticeStr[0], "right");
             // The skip finishes the main car: first, the tutorial done.
-            Assert.StartsWith("UI_End", open[1]);
-            Assert.Contains("text_rank \"第1名\"", shows[1]);
+            AssertSkipWon(shows[1]);
+            // Replayed from the settings and skipped again: the same results, with the view loaded before.
+            AssertSkipWon(shows[2]);
             // The next start is a race; its start shows the hint, a press closes it, idle time opens it, a click closes it.
-            Assert.Contains("UI_UserGuide", open[2]);
-            Assert.DoesNotContain("UI_ForceGuide", open[2]);
-            Assert.DoesNotContain("UI_UserGuide", open[3]);
+            Assert.Contains("UI_UserGuide", open[3]);
+            Assert.DoesNotContain("UI_ForceGuide", open[3]);
+            Assert.DoesNotContain("UI_UserGuide", open[4]);
             // (An opponent may knock the idle car off: a death closes the hint.)
-            Assert.True(open[4].Contains("UI_UserGuide") != open[4].Contains("UI_Dead"), open[4]);
-            Assert.DoesNotContain("UI_UserGuide", open[5]);
+            Assert.True(open[5].Contains("UI_UserGuide") != open[5].Contains("UI_Dead"), open[5]);
+            Assert.DoesNotContain("UI_UserGuide", open[6]);
 
             // Later the same day the race starts without it.
             shows = RunHost(save, "wait 5\nclick btn_start\nwait 8\nshow\n");
