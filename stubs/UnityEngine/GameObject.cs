@@ -136,18 +136,34 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
-            _CollectInChildren(list, includeInactive);
+            if (includeInactive || _activeInSearch)
+                _CollectInChildren(list, includeInactive);
             return list.ToArray();
         }
         void _CollectInChildren<T>(List<T> list, bool includeInactive)
         {
-            if (!includeInactive && !activeInHierarchy)
-                return;
             foreach (var c in _components)
                 if (c is T t && !c._destroyed)
                     list.Add(t);
             foreach (var child in transform._children)
-                child.gameObject._CollectInChildren(list, includeInactive);
+                if (includeInactive || child.gameObject._activeSelf)
+                    child.gameObject._CollectInChildren(list, includeInactive);
+        }
+
+        // Set on the hidden root that holds the loaded prefabs.
+        internal bool _isTemplateRoot;
+
+        // Active in its hierarchy, where a loaded prefab's hierarchy ends at the prefab's root (as Unity's searches
+        // of a prefab asset see it).
+        bool _activeInSearch
+        {
+            get
+            {
+                for (var go = this; go != null && !go._isTemplateRoot; go = go.transform._parent?.gameObject)
+                    if (!go._activeSelf)
+                        return false;
+                return true;
+            }
         }
 
         internal override void _DestroyNow()

@@ -2,7 +2,8 @@
 //
 // Every asset is its own bundle: the file StreamingAssets/data/Android/<asset path>, listed (assetPath, bundlePath,
 // md5, size) in PackConfig.bin beside it. AssetBundle.LoadAsset turns the file into the asset by its extension:
-// .prefab -> a GameObject template (built under a hidden inactive root, so Awake runs only on Instantiate's copies);
+// .prefab -> a GameObject template (built under a hidden inactive root, so Awake runs only on Instantiate's copies;
+// searches in a template still see its active nodes);
 // .asset -> ScriptableObject.CreateInstance(the type asked) with the file's keys as its fields; png/jpg/tga/psd ->
 // a blank Sprite, mp3/wav/ogg -> a blank AudioClip (no art ships: the file need not exist); anything else ->
 // TextAsset. A path not in PackConfig.bin gives null with an error logged (by the loader).
@@ -50,6 +51,7 @@ namespace UnityEngine
             {
                 _templates = new GameObject("[prefab templates]");
                 _templates.SetActive(false);
+                _templates._isTemplateRoot = true;
             }
             using (var doc = JsonDocument.Parse(json, _options))
             {

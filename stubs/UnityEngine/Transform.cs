@@ -145,15 +145,29 @@ namespace UnityEngine
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        // Anchors and pivot are taken as the parent's and the node's centre: the anchored
-        // position is the local position.
+        // As in Unity, the anchored position is measured from the anchor point inside the parent's rect
+        // (between two anchors, the point the pivot picks); centred anchors in a centred parent: the local position.
         public Vector2 anchoredPosition
         {
-            get { return new Vector2(_localPosition.x, _localPosition.y); }
-            set { _localPosition = new Vector3(value.x, value.y, _localPosition.z); }
+            get { var a = _AnchorPoint(); return new Vector2(_localPosition.x - a.x, _localPosition.y - a.y); }
+            set { var a = _AnchorPoint(); _localPosition = new Vector3(value.x + a.x, value.y + a.y, _localPosition.z); }
         }
-        public Vector3 anchoredPosition3D { get { return _localPosition; } set { _localPosition = value; } }
+        public Vector3 anchoredPosition3D
+        {
+            get { var p = anchoredPosition; return new Vector3(p.x, p.y, _localPosition.z); }
+            set { anchoredPosition = new Vector2(value.x, value.y); _localPosition.z = value.z; }
+        }
         public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
+
+        Vector2 _AnchorPoint()
+        {
+            var parent = _parent as RectTransform;
+            if (parent == null)
+                return Vector2.zero;
+            var r = parent.rect;
+            return new Vector2(r.x + r.width * (anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x),
+                r.y + r.height * (anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y));
+        }
     }
 
     public struct Rect

@@ -90,6 +90,15 @@ namespace RaceGame.Tests
             move.bg = bg;
             move.center = Rect("center", bg, 80);
             moveArea.gameObject.SetActive(true);
+            var canvas = Rect("canvas", null, 0);
+            canvas.sizeDelta = new Vector2(Screen.width, Screen.height);
+            var floatArea = Rect("float", canvas, 300);
+            floatArea.anchoredPosition = new Vector2(100, -200);
+            floatArea.gameObject.SetActive(false);
+            var floating = floatArea.gameObject.AddComponent<LTJoyStick>();
+            floating.isFixed = false;
+            floating.center = Rect("center", floatArea, 100);
+            floatArea.gameObject.SetActive(true);
             StandInLoop.RunFrame();
 
             var reported = new Vector2(1, 1);
@@ -112,6 +121,15 @@ namespace RaceGame.Tests
             Assert.Equal(180f, Math.Abs(move.yaw), 3);
             StandInPointer.Release(moveArea.gameObject);
             Assert.Equal(new Vector2(-100, -300), bg.anchoredPosition);
+
+            // A floating stick comes under the finger (the screen's centre), then reports the drag from there.
+            floating.onDrag = v => reported = v;
+            StandInPointer.Press(floatArea.gameObject);
+            StandInPointer.Drag(floatArea.gameObject, new Vector2(30, 0));
+            Assert.Equal(30f, reported.x, 3);
+            Assert.Equal(0f, reported.y, 3);
+            Assert.Equal(90f, floating.yaw, 3);
+            StandInPointer.Release(floatArea.gameObject);
         }
 
         [Fact]

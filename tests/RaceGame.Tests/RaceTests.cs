@@ -286,6 +286,11 @@ namespace RaceGame.Tests
             Assert.Equal(100, GlobalUnit.gameData.coinCount);
             Assert.True(Game.displayCmp.gameObject.activeSelf);
             Assert.True(Game.rootObj == null);
+            // The showroom's car: its effects hidden, the body and the wheels shown.
+            var car = Game.displayCmp.carParent.GetChild(0);
+            Assert.All(car.GetComponentsInChildren<EffectTag>(true), e => Assert.False(e.gameObject.activeSelf));
+            Assert.True(car.Find("SC_cheshen").gameObject.activeInHierarchy);
+            Assert.True(car.Find("wheel_lf").GetChild(0).gameObject.activeInHierarchy);
         }
 
         [Fact]
