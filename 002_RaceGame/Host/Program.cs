@@ -60,7 +60,7 @@ namespace RaceGame.Host
             return 0;
         }
 
-        static void BuildScene(string updateUrl)
+        internal static void BuildScene(string updateUrl)
         {
             var cam = new GameObject("UICamera").AddComponent<Camera>();
             var root = Node<UIRoot>("UIRoot", null);

@@ -7,7 +7,6 @@ using AlnoLor;
 using AlnoLor.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using Xunit;
 
 namespace RaceGame.Tests
@@ -152,31 +151,13 @@ namespace RaceGame.Tests
             Assert.True(done(), "the player is " + Game?.mainPlayer?.currentState);
         }
 
-        static T Node<T>(string name, Transform parent) where T : Component
-        {
-            var go = new GameObject(name);
-            go.AddComponent<RectTransform>();
-            go.transform.SetParent(parent, false);
-            return go.AddComponent<T>();
-        }
-
         // The host's start scene in-process on a new save; then the start button, until the HUD shows.
         static void StartRace(Action<GameData> edit)
         {
             WriteSave(NewSave(), edit);
             LTRes.Init().Wait();
             LTRes.instance.Init().Wait();
-            var root = Node<UIRoot>("UIRoot", null);
-            root.uiCamera = new GameObject("UICamera").AddComponent<Camera>();
-            var logo = Node<UILogo>("ui_logo", root.transform);
-            logo.progress_load = Node<LTProgress>("progress_load", logo.transform);
-            logo.progress_load.fillImage = Node<Image>("fill", logo.progress_load.transform);
-            logo.text_load = Node<Text>("text_load", logo.transform);
-            logo.confirmDialog = new GameObject("confirmDialog");
-            logo.confirm_text = Node<Text>("confirm_text", logo.confirmDialog.transform);
-            logo.btn_confirm = Node<Button>("btn_confirm", logo.confirmDialog.transform);
-            logo.btn_cancel = Node<Button>("btn_cancel", logo.confirmDialog.transform);
-            new GameObject("MainStart").AddComponent<MainStart>();
+            RaceGame.Host.Program.BuildScene(null);
             RunUntil(() => IsOpen("UI_Main") && !IsOpen("UI_Load"));
             StandInPointer.Click(Ui<UI_Main>().btn_start.gameObject);
             RunUntil(() => IsOpen("UI_Fight"));
