@@ -193,8 +193,13 @@ namespace RaceGame
         public Vector3 EvaluatePos(float totalDistance, ref int searchIndex)
         {
             float subDistance;
+            // The curve's index is counted from its piece's first key; the caller keeps it counted over the road.
+            int offset = searchIndex;
             AnimData data = _GetAnimByLength(totalDistance, out subDistance, ref searchIndex);
-            return data.startPos + data.startRot * data.posCurve.Evaluate(subDistance, ref searchIndex);
+            offset -= searchIndex;
+            Vector3 pos = data.startPos + data.startRot * data.posCurve.Evaluate(subDistance, ref searchIndex);
+            searchIndex += offset;
+            return pos;
         }
 
         public Vector3 EvaluatePos(float totalDistance, int searchIndex)
@@ -205,9 +210,12 @@ namespace RaceGame
         public Quaternion EvaluateRot(float totalDistance, ref int searchIndex)
         {
             float subDistance;
+            int offset = searchIndex;
             AnimData data = _GetAnimByLength(totalDistance, out subDistance, ref searchIndex);
-
-            return data.startRot * data.rotCurve.Evaluate(subDistance, ref searchIndex);
+            offset -= searchIndex;
+            Quaternion rot = data.startRot * data.rotCurve.Evaluate(subDistance, ref searchIndex);
+            searchIndex += offset;
+            return rot;
         }
 
         public Quaternion EvaluateRot(float totalDistance, int searchIndex)

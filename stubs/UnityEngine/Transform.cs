@@ -181,6 +181,7 @@ namespace UnityEngine
             this.height = height;
         }
         public Vector2 size { get { return new Vector2(width, height); } }
+        public Vector2 min { get { return new Vector2(x, y); } }
         public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
     }
 }

@@ -130,6 +130,12 @@ namespace RaceGame.Tests
             Assert.Equal(0f, reported.y, 3);
             Assert.Equal(90f, floating.yaw, 3);
             StandInPointer.Release(floatArea.gameObject);
+            // On a canvas scaled by half, as a canvas scaler does, it comes under the finger too: 30 pixels are 60 units.
+            canvas.localScale = new Vector3(0.5f, 0.5f, 1);
+            canvas.sizeDelta = new Vector2(Screen.width, Screen.height) * 2;
+            StandInPointer.Drag(floatArea.gameObject, new Vector2(30, 0));
+            Assert.Equal(new Vector2(60, 0), reported);
+            StandInPointer.Release(floatArea.gameObject);
         }
 
         [Fact]
@@ -183,6 +189,11 @@ namespace RaceGame.Tests
                 Assert.Equal(0f, p.z, 3);
                 Assert.Equal(135f, run.GetRotation(t).eulerAngles.y, 2);
             }
+            // A hint at the last key, past the end: the end pose.
+            var data = LTAnimDataManager.instance.GetAnimData("jump");
+            int last = 1;
+            Assert.Equal(new Vector3(0, 4, 10), data.positionCurve.Evaluate(3f, ref last));
+            Assert.Equal(90f, data.rotationCurve.Evaluate(3f, 1).eulerAngles.y, 2);
         }
 
         [Fact]

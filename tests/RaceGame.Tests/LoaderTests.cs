@@ -78,5 +78,31 @@ namespace RaceGame.Tests
             Assert.Contains("dataList", ai.text); // the others still come from the shipped pack
             Directory.Delete(persistent, true);
         }
+
+        [Fact]
+        public void TheBootGoesOnWhenAConfigIsMissingOrMalformed()
+        {
+            StandInLoop.Reset();
+            string persistent = Path.Combine(Path.GetTempPath(), "loader-" + Guid.NewGuid()), cache = persistent + "/data/Android/";
+            Application.SetPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), persistent);
+            Directory.CreateDirectory(cache + "Assets/_data/config");
+            File.WriteAllText(cache + "Assets/_data/config/CarConfig.json", "cached");
+            File.WriteAllText(cache + "PackConfig.bin", ("{'version':'1.0.1','packList':[{'assetPath':'Assets/_data/config/CarConfig.json','bundlePath':'Assets/_data/config/CarConfig.json','md5':'','size':6},"
+                + "{'assetPath':'Assets/_data/config/AiConfig.json','bundlePath':'Assets/_data/config/Gone.json','md5':'','size':6}]}").Replace('\'', '"'));
+            bool loaded = false;
+            Action boot = async () =>
+            {
+                await LTRes.Init();
+                await LTRes.instance.Init();
+                ConfigManager.instance.AddNeedLoadConfig<CarConfigConfig>();
+                ConfigManager.instance.AddNeedLoadConfig<AiConfigConfig>();
+                ConfigManager.instance.LoadAll(() => loaded = true);
+            };
+            boot();
+            for (int i = 0; i < 60 && !loaded; i++)
+                StandInLoop.RunFrame();
+            Assert.True(loaded);
+            Directory.Delete(persistent, true);
+        }
     }
 }

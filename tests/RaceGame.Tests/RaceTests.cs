@@ -205,6 +205,12 @@ namespace RaceGame.Tests
         public void RanksCrownRewardByRankAndTheBestTimeKeptOnALoss()
         {
             StartRace(d => { d._saveRoadTypes = new List<int> { 1 }; d._saveRoadTimes = new List<float> { 1f }; });
+            // The search index a car keeps moves on with it from piece to piece of the road.
+            for (int d = 0, index = 0, last = 0; d < Game.roadManager.totalLength; d++, last = index)
+            {
+                Game.roadManager.EvaluatePos(d, ref index);
+                Assert.True(index >= last, "at " + d);
+            }
             var first = FinishNext();
             RunUntil(() => IsOpen("UI_EndNotice"), 1);
             var second = FinishNext();

@@ -97,12 +97,14 @@ namespace AlnoLor
             if (instance == null)
             {
                 LTDebug.LogError(string.Format("内部错误{0}不是Iconfig类型", type));
+                _needLoadCount--;
                 return;
             }
             TextAsset jsonObj = await LTRes.instance.LoadData<TextAsset>(instance.GetLoadPath());
             if (jsonObj == null)
             {
                 LTDebug.LogError("配置" + instance.GetKeyName() + "加载失败");
+                _needLoadCount--;
                 return;
             }
             var jsonStr = jsonObj.text;
@@ -116,9 +118,17 @@ namespace AlnoLor
             }
             else
             {
-                _configMap[type] = LitJson.JsonMapper.ToObject(jsonStr, instance.GetType()) as IConfig;
-                _configMap[type].Init();
-                LTDebug.Log("配置" + instance.GetKeyName() + "加载完成");
+                // Malformed text is logged and counted like a failed load, so LoadAll still goes on.
+                try
+                {
+                    _configMap[type] = LitJson.JsonMapper.ToObject(jsonStr, instance.GetType()) as IConfig;
+                    _configMap[type].Init();
+                    LTDebug.Log("配置" + instance.GetKeyName() + "加载完成");
+                }
+                catch (Exception e)
+                {
+                    LTDebug.LogError("配置" + instance.GetKeyName() + "解析失败:" + e.Message);
+                }
             }
             _needLoadCount--;
         }

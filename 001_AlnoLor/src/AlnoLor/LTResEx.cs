@@ -9,7 +9,8 @@ namespace AlnoLor
 	public static class LTResEx
 	{
 		/// <summary>
-		/// Returns null when the object can't be instanced, and also when it has no T component.
+		/// Returns null when the object can't be instanced, and also when it has no T component (the
+		/// copy is then destroyed).
 		/// </summary>
 		public static async Task<T> LoadCmp<T>(this ILTRes inst,string keyPath) where T : MonoBehaviour
 		{
@@ -19,7 +20,12 @@ namespace AlnoLor
 				LTDebug.LogError("无法加载对象:" + keyPath);
 				return null;
 			}
-			return go.GetComponent<T>();
+			T cmp = go.GetComponent<T>();
+			if (cmp == null)
+			{
+				Object.Destroy(go);
+			}
+			return cmp;
 		}
 		/// <summary>
 		/// Loads the prefab asset, then makes a copy under parent through NewInstance. Returns null

@@ -46,9 +46,10 @@ namespace AlnoLor
                 searchIndex = 0;
             }
 
-            if (searchIndex >= this._keyList.Count)
+            // The last segment starts at the key before the last one.
+            if (searchIndex >= this._keyList.Count - 1)
             {
-                searchIndex = this._keyList.Count - 1;
+                searchIndex = this._keyList.Count - 2;
             }
 
             if (this._keyList[searchIndex] > distance)

@@ -35,7 +35,7 @@ namespace AlnoLor
         public Quaternion Evaluate(float distance, ref int searchIndex)
         {
             // Does the same range fitting as PositionCurve's two checks.
-            searchIndex = Mathf.Clamp(searchIndex, 0, this._keyList.Count - 1);
+            searchIndex = Mathf.Clamp(searchIndex, 0, this._keyList.Count - 2);
             if (this._keyList[searchIndex] > distance)
             {
                 LTDebug.LogWarning("传入参数超出预期,已自动重置searchIndex:{0}, distance:{1}, getDistance:{2}", new object[] { searchIndex, distance, this._keyList[searchIndex] });

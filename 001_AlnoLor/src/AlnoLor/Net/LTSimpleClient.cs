@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Threading;
@@ -21,11 +22,11 @@ namespace AlnoLor.Net
 
 		private Dictionary<int, List<Action<LTNetData>>> _notifyActions;
 
-		private Queue<LTNetData> _recvQueue;
+		private ConcurrentQueue<LTNetData> _recvQueue;
 
 		private List<SimpleData> _secondList;
 
-		private Queue<LTNetData> _sendQueue;
+		private ConcurrentQueue<LTNetData> _sendQueue;
 
 		private Queue<SimpleHandle> _needRegistAction;
 
@@ -61,9 +62,9 @@ namespace AlnoLor.Net
 
 		private LTSimpleClient()
 		{
-			_recvQueue = new Queue<LTNetData>();
+			_recvQueue = new ConcurrentQueue<LTNetData>();
 			_secondList = new List<SimpleData>();
-			_sendQueue = new Queue<LTNetData>();
+			_sendQueue = new ConcurrentQueue<LTNetData>();
 			_needRegistAction = new Queue<SimpleHandle>();
 			_needRemoveAction = new Queue<SimpleHandle>();
 			_notifyActions = new Dictionary<int, List<Action<LTNetData>>>();
@@ -89,9 +90,9 @@ namespace AlnoLor.Net
 					SimpleHandle simpleHandle2 = _needRemoveAction.Dequeue();
 					_UnRegistMsgHandle(simpleHandle2.handlId, simpleHandle2.handleAction);
 				}
-				while (_recvQueue.Count > 0)
+				// The receive thread fills this queue while the update empties it.
+				while (_recvQueue.TryDequeue(out LTNetData lTNetData))
 				{
-					LTNetData lTNetData = _recvQueue.Dequeue();
 					// Each received message first goes to its handlers, then stays buffered for
 					// WaitOneMsg and WaitAllMsg.
 					_TryNotifyNetData(lTNetData);
@@ -154,6 +155,7 @@ namespace AlnoLor.Net
 			{
 				Debug.LogError("连接服务器失败");
 				Debug.LogException(exception);
+				_tcpSocket.Close();
 			}
 			// A failed connect leaves Connected false, so no threads start.
 			isConnected = _tcpSocket.Connected;
@@ -255,9 +257,8 @@ namespace AlnoLor.Net
 			while (isConnected)
 			{
 				// Polls every 100 ms; a failed send drops that message.
-				if (_sendQueue.Count > 0)
+				if (_sendQueue.TryDequeue(out LTNetData lTNetData))
 				{
-					LTNetData lTNetData = _sendQueue.Dequeue();
 					byte[] bytes = lTNetData.GetBytes();
 					try
 					{
@@ -289,7 +290,7 @@ namespace AlnoLor.Net
 					{
 						// A zero-byte receive means the peer closed the connection; the callback
 						// runs through LTTimeManager instead of on this thread.
-						isConnected = false;
+						Disconnect();
 						LTTimeManager.instance.AddTimerByInt(0, delegate
 						{
 							onRemoteDisconnect?.Invoke("recv buffer is zero");

@@ -111,11 +111,13 @@ namespace AlnoLor.UI
         /// <param name="pos"></param>
         public void SetPosition(Vector2 pos)
         {
-            // Zero anchors measure anchoredPosition from the parent's bottom-left corner; the raw
-            // screen position is used as that offset without conversion.
+            // Zero anchors measure anchoredPosition from the parent's bottom-left corner; the screen
+            // position is turned into the parent's units through the UI camera first.
             rectTrans.anchorMax = new Vector2(0, 0);
             rectTrans.anchorMin = new Vector2(0, 0);
-            rectTrans.anchoredPosition = pos;
+            var parent = (RectTransform)rectTrans.parent;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(parent, pos, UIRoot.instance.uiCamera, out pos);
+            rectTrans.anchoredPosition = pos - parent.rect.min;
         }
 
         public void OnPointerUp(PointerEventData eventData)
