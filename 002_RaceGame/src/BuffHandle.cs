@@ -9,6 +9,7 @@ namespace RaceGame
 
         public BuffHandle(PlayerController owner)
         {
+            _parent = owner;
         }
     }
 }

@@ -48,6 +48,11 @@ namespace RaceGame
 
         public void SetHitCar(PlayerController other, bool isAdd)
         {
+            //不在撞击中时，以自身当前速度为准
+            if (!isEnable)
+            {
+                targetSpeed = _parent.moveInfo.currentSpeed;
+            }
             if (isAdd)
             {
                 float otherTotal = other.moveInfo.currentSpeed * GlobalUnit.gameConfig.hitCarWinSpeed;

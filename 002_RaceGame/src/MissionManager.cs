@@ -43,7 +43,7 @@ namespace RaceGame
             DateTime lastTime = new DateTime(GlobalUnit.gameData.missionGenTime);
             DateTime now = DateTime.Now;
             _missionList.Clear();
-            if (lastTime.DayOfYear == now.DayOfYear && GlobalUnit.gameData.missionGenTime != 0)
+            if (lastTime.Date == now.Date && GlobalUnit.gameData.missionGenTime != 0)
             {
                 foreach (var id in GlobalUnit.gameData._missionIds)
                 {

@@ -47,9 +47,11 @@ namespace RaceGame
             //车子模型要先加载
             var carPrefab = await LTRes.instance.LoadData<GameObject>(_currentCar.model_path);
             var wheel = await LTRes.instance.LoadData<GameObject>(carConfig.wheel_path);
-            if (wheel == null)
+            if (carPrefab == null || wheel == null)
             {
-                LTDebug.LogError("轮胎资源不存在:{0}", carConfig.wheel_path);
+                LTDebug.LogError("车子或轮胎资源不存在:{0} {1}", carConfig.model_path, carConfig.wheel_path);
+                //下次选中该车时重新加载
+                _currentCar = null;
                 return;
             }
             //隐藏特效

@@ -97,7 +97,7 @@ namespace RaceGame
         private void _OnReward()
         {
             _lastWatchTime = Time.time;
-            int rewardCount = Random.Range(GlobalUnit.gameConfig.adRewardDiamondMin, GlobalUnit.gameConfig.adRewardDiamondMax);
+            int rewardCount = Random.Range(GlobalUnit.gameConfig.adRewardDiamondMin, GlobalUnit.gameConfig.adRewardDiamondMax + 1);
             GlobalUnit.gameData.diamondCount += rewardCount;
             GlobalUnit.SaveAllData();
             LTEventCenter.SendNotifyObj("COLLECT_DIAMONDS", new object[]

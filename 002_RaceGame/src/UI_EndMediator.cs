@@ -91,7 +91,8 @@ namespace RaceGame
                 _ui.text_rank.text = string.Format("第{0}名", player.moveInfo.rankCount);
                 _ui.text_current_score.text = string.Format("{0}:<color=\"#ff160b\">{1:F3}</color>秒", road.name, player.moveInfo.useTime);
                 float fastTime = GlobalUnit.gameData.ReadFastTime(road.road_type);
-                _ui.text_best_score.text = string.Format("最佳成绩:{0:F3}秒", fastTime);
+                //本局更快时显示本局成绩
+                _ui.text_best_score.text = string.Format("最佳成绩:{0:F3}秒", Mathf.Min(fastTime, player.moveInfo.useTime));
                 _ui.text_best_score.gameObject.SetActiveEx(true);
 
                 if (player.moveInfo.useTime < fastTime)

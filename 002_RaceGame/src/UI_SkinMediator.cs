@@ -74,6 +74,7 @@ namespace RaceGame
             {
                 return;
             }
+            _canClick = false;
             GlobalUnit.audioManager.PlayOneShot(1);
             if (_ui.referData.selectIndex != GlobalUnit.gameData.useCarIndex)// 更换了皮肤
             {
@@ -116,7 +117,6 @@ namespace RaceGame
             {
                 return;
             }
-            GlobalUnit.audioManager.PlayOneShot(1);
             GlobalUnit.gameData.useCarIndex = _ui.referData.selectIndex;
             GlobalUnit.SaveAllData();
             _ui.Refresh();

@@ -262,7 +262,7 @@ namespace RaceGame.Tests
             var end = Ui<UI_End>();
             Assert.Equal("第1名", end.text_rank.text);
             Assert.True(end.img_title_win.gameObject.activeSelf);
-            Assert.Equal("最佳成绩:999.000秒", end.text_best_score.text);
+            Assert.Equal(string.Format("最佳成绩:{0:F3}秒", main.moveInfo.useTime), end.text_best_score.text); // this race's, the better
             Assert.Equal(Game.mainPlayer.moveInfo.useTime, GlobalUnit.gameData.ReadFastTime(3));
             Assert.Equal(1, GlobalUnit.gameData.currentLevelId);
             Assert.Equal(1, GlobalUnit.gameData.chapionCount);
