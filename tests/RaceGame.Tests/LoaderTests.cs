@@ -55,14 +55,15 @@ namespace RaceGame.Tests
         }
 
         [Fact]
-        public void AHotUpdatedCopyInTheCacheWins()
+        public void AHotUpdatedCopyInTheCacheWinsAndABadTableDoesNotStopTheBoot()
         {
             StandInLoop.Reset();
             string persistent = Path.Combine(Path.GetTempPath(), "loader-" + Guid.NewGuid()), cache = persistent + "/data/Android/";
             Application.SetPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), persistent);
             Directory.CreateDirectory(cache + "Assets/_data/config");
             File.WriteAllText(cache + "Assets/_data/config/CarConfig.json", "cached");
-            File.WriteAllText(cache + "PackConfig.bin", "{'version':'1.0.1','packList':[{'assetPath':'Assets/_data/config/CarConfig.json','bundlePath':'Assets/_data/config/CarConfig.json','md5':'','size':6}]}".Replace('\'', '"'));
+            File.WriteAllText(cache + "PackConfig.bin", ("{'version':'1.0.1','packList':[{'assetPath':'Assets/_data/config/CarConfig.json','bundlePath':'Assets/_data/config/CarConfig.json','md5':'','size':6},"
+                + "{'assetPath':'Assets/_data/config/ItemConfig.json','bundlePath':'Assets/_data/config/Gone.json','md5':'','size':6}]}").Replace('\'', '"'));
             var res = new AlnoLor.Res.LTRes_Runtime();
             TextAsset car = null, ai = null;
             Action load = async () =>
@@ -76,26 +77,15 @@ namespace RaceGame.Tests
                 StandInLoop.RunFrame();
             Assert.Equal("cached", car.text);
             Assert.Contains("dataList", ai.text); // the others still come from the shipped pack
-            Directory.Delete(persistent, true);
-        }
 
-        [Fact]
-        public void TheBootGoesOnWhenAConfigIsMissingOrMalformed()
-        {
-            StandInLoop.Reset();
-            string persistent = Path.Combine(Path.GetTempPath(), "loader-" + Guid.NewGuid()), cache = persistent + "/data/Android/";
-            Application.SetPaths(Path.Combine(AppContext.BaseDirectory, "Assets"), persistent);
-            Directory.CreateDirectory(cache + "Assets/_data/config");
-            File.WriteAllText(cache + "Assets/_data/config/CarConfig.json", "cached");
-            File.WriteAllText(cache + "PackConfig.bin", ("{'version':'1.0.1','packList':[{'assetPath':'Assets/_data/config/CarConfig.json','bundlePath':'Assets/_data/config/CarConfig.json','md5':'','size':6},"
-                + "{'assetPath':'Assets/_data/config/AiConfig.json','bundlePath':'Assets/_data/config/Gone.json','md5':'','size':6}]}").Replace('\'', '"'));
+            // A boot on this cache: a malformed table and one whose bundle is gone are counted off, and LoadAll goes on.
             bool loaded = false;
             Action boot = async () =>
             {
                 await LTRes.Init();
                 await LTRes.instance.Init();
                 ConfigManager.instance.AddNeedLoadConfig<CarConfigConfig>();
-                ConfigManager.instance.AddNeedLoadConfig<AiConfigConfig>();
+                ConfigManager.instance.AddNeedLoadConfig<ItemConfigConfig>();
                 ConfigManager.instance.LoadAll(() => loaded = true);
             };
             boot();
