@@ -191,8 +191,7 @@ namespace RaceGame.Tests
             }
             // A hint at the last key, past the end: the end pose.
             var data = LTAnimDataManager.instance.GetAnimData("jump");
-            int last = 1;
-            Assert.Equal(new Vector3(0, 4, 10), data.positionCurve.Evaluate(3f, ref last));
+            Assert.Equal(new Vector3(0, 4, 10), data.positionCurve.Evaluate(3f, 1));
             Assert.Equal(90f, data.rotationCurve.Evaluate(3f, 1).eulerAngles.y, 2);
         }
 

@@ -23,7 +23,7 @@ namespace AlnoLor
 			T cmp = go.GetComponent<T>();
 			if (cmp == null)
 			{
-				Object.Destroy(go);
+				go.Destory();
 			}
 			return cmp;
 		}
