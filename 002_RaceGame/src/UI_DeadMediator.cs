@@ -59,7 +59,7 @@ namespace RaceGame
 
         private async void _OnClickReborn()
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             if (GlobalUnit.gameManager.isTimeOut)
             {
                 LTEventCenter.SendNotify("OPEN_UI_Toast", "游戏已结束");
@@ -80,7 +80,7 @@ namespace RaceGame
 
         private async void _OnClickContinue()
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             await CloseUI();
             GlobalUnit.gameManager.OpenEndPanel();
         }

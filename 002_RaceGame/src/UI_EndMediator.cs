@@ -62,7 +62,7 @@ namespace RaceGame
                     GlobalUnit.gameData.chapionCount++;
                     _ui.img_title_win.gameObject.SetActiveEx(true);
                     _ui.img_title_lose.gameObject.SetActiveEx(false);
-                    GlobalUnit.audioManager.PlayOneShot(7);
+                    GlobalUnit.audioManager.PlayOneShot(AudioDefine.success_audio);
                 }
                 else
                 {
@@ -73,7 +73,7 @@ namespace RaceGame
                     }
                     _ui.img_title_win.gameObject.SetActiveEx(false);
                     _ui.img_title_lose.gameObject.SetActiveEx(true);
-                    GlobalUnit.audioManager.PlayOneShot(8);
+                    GlobalUnit.audioManager.PlayOneShot(AudioDefine.lose_audio);
                 }
 
                 var index = player.moveInfo.rankCount - 1;
@@ -117,7 +117,7 @@ namespace RaceGame
                 _ui.text_best_score.text = string.Format("最佳成绩:{0:F3}秒", fastTime);
                 _rewardCoin = GlobalUnit.gameConfig.failedRewardCount;
                 _UpdateRewardCoin();
-                GlobalUnit.audioManager.PlayOneShot(8);
+                GlobalUnit.audioManager.PlayOneShot(AudioDefine.lose_audio);
             }
 
             
@@ -162,7 +162,7 @@ namespace RaceGame
             {
                 return;
             }
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
 
             if (GlobalUnit.adManager.IsRewardVideoAvaliable())
             {
@@ -199,7 +199,7 @@ namespace RaceGame
             {
                 return;
             }
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
 
             _blockUI = true;
             GlobalUnit.gameData.coinCount += _rewardCoin;

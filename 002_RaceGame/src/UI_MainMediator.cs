@@ -56,19 +56,19 @@ namespace RaceGame
 
         private void _OnClickSkin()
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             LTEventCenter.SendNotify("OPEN_UI_Skin");
         }
 
         private void _OnClickSet()
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             LTEventCenter.SendNotify("OPEN_UI_Set");
         }
 
         private void _OnClickMission()
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             LTEventCenter.SendNotify("OPEN_UI_Mission");
         }
 
@@ -132,7 +132,7 @@ namespace RaceGame
 
         private void _OnClickStart()
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             var newTry = _CheckShowTry();
             if (newTry != null)
             {

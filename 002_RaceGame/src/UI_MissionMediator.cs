@@ -69,7 +69,7 @@ namespace RaceGame
 
         private void _OnClickClose()
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             base.CloseUI();
         }
 
@@ -89,7 +89,7 @@ namespace RaceGame
 
         private async void _OnClickJumpArchieve(int index)
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             ArchieveConfig archieve = _ui.referData.archieveList[index];
             switch (archieve.jump_type)
             {
@@ -109,7 +109,7 @@ namespace RaceGame
 
         private void _OnClickGetArchieve(int index)
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             ArchieveConfig archieve = _ui.referData.archieveList[index];
             GlobalUnit.missionManager.GetReward(archieve);
             GameObject go = _ui.archieve_list.GetItemByIndex(index);
@@ -127,7 +127,7 @@ namespace RaceGame
 
         private async void _OnClickJumpDaily(int index)
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             MissionConfig mission = _ui.referData.dailyMission[index];
             switch (mission.jump_type)
             {
@@ -164,7 +164,7 @@ namespace RaceGame
 
         private void _OnClickGetDaily(int index)
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             MissionConfig mission = _ui.referData.dailyMission[index];
             GlobalUnit.missionManager.GetReward(mission);
             GameObject go = _ui.daily_list.GetItemByIndex(index);

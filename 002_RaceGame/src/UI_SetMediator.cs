@@ -56,7 +56,7 @@ namespace RaceGame
 
         private void _OnClickClose()
         {
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             GlobalUnit.SaveAllData();
             base.CloseUI();
         }
@@ -70,7 +70,7 @@ namespace RaceGame
         private void _OnClickMusicOff()
         {
             GlobalUnit.gameData.isMusicOn = true;
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             _ui.item_music.img_togle_off.gameObject.SetActive(!GlobalUnit.gameData.isMusicOn);
             _ui.item_music.img_togle_on.gameObject.SetActive(GlobalUnit.gameData.isMusicOn);
         }
@@ -78,7 +78,7 @@ namespace RaceGame
         private void _OnClickMusicOn()
         {
             GlobalUnit.gameData.isMusicOn = false;
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             _ui.item_music.img_togle_off.gameObject.SetActive(!GlobalUnit.gameData.isMusicOn);
             _ui.item_music.img_togle_on.gameObject.SetActive(GlobalUnit.gameData.isMusicOn);
         }
@@ -86,7 +86,7 @@ namespace RaceGame
         private void _OnClickShakeOff()
         {
             GlobalUnit.gameData.isShakeOn = true;
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             _ui.item_shake.img_togle_off.gameObject.SetActive(!GlobalUnit.gameData.isShakeOn);
             _ui.item_shake.img_togle_on.gameObject.SetActive(GlobalUnit.gameData.isShakeOn);
         }
@@ -94,7 +94,7 @@ namespace RaceGame
         private void _OnClickShakeOn()
         {
             GlobalUnit.gameData.isShakeOn = false;
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             _ui.item_shake.img_togle_off.gameObject.SetActive(!GlobalUnit.gameData.isShakeOn);
             _ui.item_shake.img_togle_on.gameObject.SetActive(GlobalUnit.gameData.isShakeOn);
         }

@@ -75,7 +75,7 @@ namespace RaceGame
                 return;
             }
             _canClick = false;
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             if (_ui.referData.selectIndex != GlobalUnit.gameData.useCarIndex)// 更换了皮肤
             {
                 CarConfig car = GlobalUnit.carManager.GetCarByIndex(GlobalUnit.gameData.useCarIndex, 1);
@@ -91,7 +91,7 @@ namespace RaceGame
             {
                 return;
             }
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             _ui.referData.selectIndex = index;
             _ui.Refresh();
             _canClick = false;
@@ -107,7 +107,7 @@ namespace RaceGame
             {
                 return;
             }
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             _UseSelectCar();
         }
 
@@ -128,7 +128,7 @@ namespace RaceGame
             {
                 return;
             }
-            GlobalUnit.audioManager.PlayOneShot(1);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.click_btn);
             if (GlobalUnit.carManager.UnlockCarByIndex(_ui.referData.selectIndex))
             {
                 LTEventCenter.SendNotify(UI_Toast.OPEN_ID, "购买成功");
