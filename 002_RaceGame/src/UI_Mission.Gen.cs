@@ -152,11 +152,11 @@ namespace RaceGame
                 item.hprogress.value = (float)curProgress/(float)missionData.complete_count;
             }
             item.text_reward_count.text = "x"+missionData.reward_count;
-            item.img_coin.gameObject.SetActive(missionData.reward_type == 1);
-            item.img_diamond.gameObject.SetActive(missionData.reward_type == 2);
-            item.img_car.gameObject.SetActive(missionData.reward_type == 3);
-            item.text_reward_count.gameObject.SetActive(missionData.reward_type != 3);
-            if(missionData.reward_type == 3)
+            item.img_coin.gameObject.SetActive(missionData.reward_type == (int)EArchieveRewardType.Coin);
+            item.img_diamond.gameObject.SetActive(missionData.reward_type == (int)EArchieveRewardType.Diamond);
+            item.img_car.gameObject.SetActive(missionData.reward_type == (int)EArchieveRewardType.CarLevel);
+            item.text_reward_count.gameObject.SetActive(missionData.reward_type != (int)EArchieveRewardType.CarLevel);
+            if(missionData.reward_type == (int)EArchieveRewardType.CarLevel)
             {
                 var carConfig = AlnoLor.ConfigManager.instance.GetConfig<CarConfigConfig>().GetConfigById(missionData.reward_count);
                 if(carConfig == null)
@@ -196,11 +196,11 @@ namespace RaceGame
                 item.hprogress.value = 1;
             }
             item.text_reward_count.text = "x"+missionData.reward_count;
-            item.img_coin.gameObject.SetActive(missionData.reward_type == 1);
-            item.img_diamond.gameObject.SetActive(missionData.reward_type == 2);
-            item.img_car.gameObject.SetActive(missionData.reward_type == 3);
-            item.text_reward_count.gameObject.SetActive(missionData.reward_type != 3);
-            if(missionData.reward_type == 3)
+            item.img_coin.gameObject.SetActive(missionData.reward_type == (int)EArchieveRewardType.Coin);
+            item.img_diamond.gameObject.SetActive(missionData.reward_type == (int)EArchieveRewardType.Diamond);
+            item.img_car.gameObject.SetActive(missionData.reward_type == (int)EArchieveRewardType.CarLevel);
+            item.text_reward_count.gameObject.SetActive(missionData.reward_type != (int)EArchieveRewardType.CarLevel);
+            if(missionData.reward_type == (int)EArchieveRewardType.CarLevel)
             {
                 var carConfig = AlnoLor.ConfigManager.instance.GetConfig<CarConfigConfig>().GetConfigById(missionData.reward_count);
                 if(carConfig == null)

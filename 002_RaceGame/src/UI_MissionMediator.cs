@@ -116,10 +116,10 @@ namespace RaceGame
             _ui.Refresh();
             switch (archieve.reward_type)
             {
-                case 1:
+                case (int)EArchieveRewardType.Coin:
                     LTEventCenter.SendNotifyObj(EventIds.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
                     break;
-                case 2:
+                case (int)EArchieveRewardType.Diamond:
                     LTEventCenter.SendNotifyObj(EventIds.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
                     break;
             }
@@ -171,10 +171,10 @@ namespace RaceGame
             _ui.Refresh();
             switch (mission.reward_type)
             {
-                case 1:
+                case (int)EArchieveRewardType.Coin:
                     LTEventCenter.SendNotifyObj(EventIds.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
                     break;
-                case 2:
+                case (int)EArchieveRewardType.Diamond:
                     LTEventCenter.SendNotifyObj(EventIds.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
                     break;
             }
