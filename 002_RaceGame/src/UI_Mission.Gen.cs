@@ -149,7 +149,7 @@ namespace RaceGame
             else
             {
                 item.text_progress.text = $"<color=\"#ff2222\">{curProgress}</color>/{missionData.complete_count}";
-                item.hprogress.value = (float)curProgress/(float)missionData.complete_count;
+                item.hprogress.value = (float)curProgress/missionData.complete_count;
             }
             item.text_reward_count.text = "x"+missionData.reward_count;
             item.img_coin.gameObject.SetActive(missionData.reward_type == (int)EArchieveRewardType.Coin);
@@ -188,7 +188,7 @@ namespace RaceGame
             {
                 int curProgress = GlobalUnit.missionManager.GetArchieveProgress(missionData);
                 item.text_progress.text = $"<color=\"#ff2222\">{curProgress}</color>/{missionData.complete_count}";
-                item.hprogress.value = (float)curProgress/(float)missionData.complete_count;
+                item.hprogress.value = (float)curProgress/missionData.complete_count;
             }
             else
             {
