@@ -133,8 +133,8 @@ namespace RaceGame
 
         public async Task RefreshDisplayCar()
         {
-            CarConfig coinConfig = GlobalUnit.carManager.GetCarByIndex(referData.selectIndex, 1);
-            await GlobalUnit.gameManager.SwitchMainCar(coinConfig);
+            CarConfig carConfig = GlobalUnit.carManager.GetCarByIndex(referData.selectIndex, 1);
+            await GlobalUnit.gameManager.SwitchMainCar(carConfig);
         }
 
         protected override void _OnRefresh()
