@@ -1,6 +1,6 @@
 namespace RaceGame
 {
-    static class LogEventIdcs
+    static class LogEventIds
     {
         public const string ENTER_GAME = "ENTER_GAME";
         public const string LOAD_SUCCESS = "LOAD_SUCCESS";
