@@ -15,13 +15,13 @@ namespace RaceGame
 
             randomCount = Mathf.Min(randomCount, randomValues.Length);
             T[] result = new T[randomCount];
-            List<T> pibects = new List<T>(randomValues);
+            List<T> objects = new List<T>(randomValues);
 
             for (int i = 0; i < result.Length; i++)
             {
-                int randomIndex = UnityEngine.Random.Range(0, pibects.Count);
-                result[i] = pibects[randomIndex];
-                pibects.RemoveAt(randomIndex);
+                int randomIndex = UnityEngine.Random.Range(0, objects.Count);
+                result[i] = objects[randomIndex];
+                objects.RemoveAt(randomIndex);
             }
 
             return result;
@@ -32,13 +32,13 @@ namespace RaceGame
 
             randomCount = Mathf.Min(randomCount, randomValues.Count);
             T[] result = new T[randomCount];
-            List<T> pibects = new List<T>(randomValues);
+            List<T> objects = new List<T>(randomValues);
 
             for (int i = 0; i < result.Length; i++)
             {
-                int randomIndex = UnityEngine.Random.Range(0, pibects.Count);
-                result[i] = pibects[randomIndex];
-                pibects.RemoveAt(randomIndex);
+                int randomIndex = UnityEngine.Random.Range(0, objects.Count);
+                result[i] = objects[randomIndex];
+                objects.RemoveAt(randomIndex);
             }
 
             return result;
