@@ -351,7 +351,7 @@ namespace RaceGame
         {
             _colliderList.Add(other);
             _colliderEnterList.Add(other);
-            if (other.gameObject.layer == 9)
+            if (other.gameObject.layer == LayerDefine.Car)
             {
                 Vector3 _hitPoint = other.ClosestPointOnBounds(transform.position);
                 effectHanle.PlayEffect("Assets/_data/prefab/effect/PengZhuang.prefab", _hitPoint,transform.rotation,true,2f);

@@ -183,10 +183,10 @@ namespace RaceGame
         {
             switch (hitObj.layer)
             {
-                case 10:
+                case LayerDefine.Road:
                     _OnHitRoad(hitObj);
                     break;
-                case 14:
+                case LayerDefine.EndBox:
                     _OnHitEnd(hitObj);
                     break;
             }

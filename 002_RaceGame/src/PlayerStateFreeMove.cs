@@ -31,7 +31,7 @@ namespace RaceGame
 
         private bool _OnHitCar(Transform trans)
         {
-            if (trans.gameObject.layer != 9)
+            if (trans.gameObject.layer != LayerDefine.Car)
                 return false;
             var targetPlayer = GlobalUnit.gameManager.GetCarByTrans(trans);
             if (targetPlayer == null)

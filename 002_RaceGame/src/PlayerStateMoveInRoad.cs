@@ -245,7 +245,7 @@ namespace RaceGame
 
         private bool _OnHitCar(Transform trans, Vector3 pos)
         {
-            if (trans.gameObject.layer != 9)
+            if (trans.gameObject.layer != LayerDefine.Car)
                 return false;
             var targetPlayer = GlobalUnit.gameManager.GetCarByTrans(trans);
             if (targetPlayer == null)
@@ -259,9 +259,9 @@ namespace RaceGame
         {
             switch (trans.gameObject.layer)
             {
-                case 9:
+                case LayerDefine.Car:
                     return _OnHitCar(trans, pos);
-                case 11:
+                case LayerDefine.Item:
                     return _OnHitItem(trans, pos);
                 default:
                     return false;

@@ -70,7 +70,7 @@ namespace RaceGame
             _LoadWheel("wheel_lb", ins, wheel);
             _LoadWheel("wheel_rb", ins, wheel);
             //设置为镜头可见
-            ins.SetLayerEx(15);
+            ins.SetLayerEx(LayerDefine.Display);
         }
 
         private Transform _LoadWheel(string parentPath, GameObject carObj, GameObject wheelObj)
