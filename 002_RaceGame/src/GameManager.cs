@@ -187,13 +187,13 @@ namespace RaceGame
             // 打开准备界面
             LTEventCenter.SendNotify("OPEN_UI_Ready");
             // 倒计时音效
-            GlobalUnit.audioManager.PlayOneShot(2);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.ready_audio);
 
             // 倒计时完成后开始对局
             await Awaiters.Seconds(3f);
             GlobalUnit.gameManager.StartGame();
             // 倒计时结束音效
-            GlobalUnit.audioManager.PlayOneShot(10);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.ready_audio2);
 
             // 倒计时结束一秒后显示的界面
             await Awaiters.Seconds(1f);

@@ -27,7 +27,7 @@ namespace RaceGame
             // Turning off then on restarts the effect.
             this.effectHandle.SetEffect("liqing_effect", false);
             this.effectHandle.SetEffect("liqing_effect", true);
-            GlobalUnit.audioManager.PlayOneShot(9);
+            GlobalUnit.audioManager.PlayOneShot(AudioDefine.liqing_audio);
         }
     }
     

@@ -641,7 +641,7 @@ namespace RaceGame
             float _xSpeed = moveInfo.xSpeed;
             if (isMainPlayer || other.isMainPlayer)
             {
-                GlobalUnit.audioManager.PlayOneShot(6);
+                GlobalUnit.audioManager.PlayOneShot(AudioDefine.hit_car);
             }
             //有人开总动员，另一个人不加速
 
@@ -918,12 +918,12 @@ namespace RaceGame
                     if (isInDraft)
                     {
                         //赛道中氮气爆炸
-                        _newAudioId = 4;
+                        _newAudioId = AudioDefine.drift_move;
                     }
                     else
                     {
                         //赛道加速中
-                        _newAudioId = 3;
+                        _newAudioId = AudioDefine.normal_move;
                     }
                 }
 
