@@ -607,7 +607,7 @@ namespace RaceGame
        async void _ShowFlyGuide()
         {
             await Awaiters.Seconds(ForceGuideConfig.time_01);
-            LTEventCenter.SendNotifyObj("OPEN_UI_ForceGuide", (object)new object[] { ForceGuideConfig.noticeStr[ForceGuideConfig.cacheGuideIndex], ForceGuideConfig.noticeAnim[ForceGuideConfig.cacheGuideIndex] });
+            LTEventCenter.SendNotifyObj("OPEN_UI_ForceGuide", new object[] { ForceGuideConfig.noticeStr[ForceGuideConfig.cacheGuideIndex], ForceGuideConfig.noticeAnim[ForceGuideConfig.cacheGuideIndex] });
             await Awaiters.Seconds(ForceGuideConfig.time_02);
             LTEventCenter.SendNotify("CLOSE_UI_ForceGuide");
         }
