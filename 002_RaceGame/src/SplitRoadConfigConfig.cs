@@ -82,19 +82,13 @@ namespace RaceGame
             this._configMap.TryGetValue(id, out result);
             return result;
         }
-        /// <summary>
-        /// Must stay equal to KEY_NAME.
-        /// </summary>
         public string GetKeyName()
         {
-            return "SplitRoadConfig";
+            return KEY_NAME;
         }
-        /// <summary>
-        /// Must stay equal to CONFIG_PATH.
-        /// </summary>
         public string GetLoadPath()
         {
-            return "Assets/_data/config/SplitRoadConfig.json";
+            return CONFIG_PATH;
         }
         public void Add(int key, SplitRoadConfig value)
         {
