@@ -128,9 +128,9 @@ namespace RaceGame
             if (index < 0 || index >= _configList.Count)
                 return null;
             var list = _configList[index];
-            var maxIndex = level - 1;
-            maxIndex = Mathf.Clamp(maxIndex, 0, list.Count - 1);
-            var carConfig = list[maxIndex];
+            var levelIndex = level - 1;
+            levelIndex = Mathf.Clamp(levelIndex, 0, list.Count - 1);
+            var carConfig = list[levelIndex];
             return carConfig;
         }
 

@@ -90,24 +90,24 @@ namespace RaceGame
         }
         public int ReadUnlockCarLevel(int carId)
         {
-            int level = _unlockCarIds.IndexOf(carId);
-            if(level <0)
+            int index = _unlockCarIds.IndexOf(carId);
+            if(index <0)
             {
                 return 0;
             }
-            return _unlockCarLevels[level];
+            return _unlockCarLevels[index];
         }
 
         public void SetUnlockCarLevel(int carId,int carLevel)
         {
-            int level = _unlockCarIds.IndexOf(carId);
-            if(level<0)
+            int index = _unlockCarIds.IndexOf(carId);
+            if(index<0)
             {
                 _unlockCarIds.Add(carId);
                 _unlockCarLevels.Add(carLevel);
             }else
             {
-                _unlockCarLevels[level] = carLevel;
+                _unlockCarLevels[index] = carLevel;
             }
         }
         public float ReadFastTime(int roadId)
