@@ -487,8 +487,8 @@ namespace RaceGame
         // 以当前玩家为中心，搜索前后范围内的其他玩家集合（受道具分配逻辑使用）
         public List<PlayerController> SearchPlayer(PlayerController self, float distance, float length)
         {
-            float distance1 = distance - length / 2;
-            float distance2 = distance + length / 2;
+            float minDistance = distance - length / 2;
+            float maxDistance = distance + length / 2;
             _cachePlayer.Clear();
 
             foreach (var player in allPlayers)
@@ -498,7 +498,7 @@ namespace RaceGame
                     continue;
                 }
 
-                if (distance1 < player.moveInfo.moveDistance && distance2 > player.moveInfo.moveDistance)
+                if (minDistance < player.moveInfo.moveDistance && maxDistance > player.moveInfo.moveDistance)
                 {
                     _cachePlayer.Add(player);
                 }
