@@ -13,13 +13,13 @@ namespace RaceGame
             _parent = parent;
             _skills = new List<SkillConfig>();
             _skillMap = new Dictionary<int, SkillConfig>();
-            var ss = AlnoLor.ConfigManager.instance.GetConfig<SkillConfigConfig>().GetConfigById(_parent.config.skill_id);
-            if (ss != null)
+            var skillConfig = AlnoLor.ConfigManager.instance.GetConfig<SkillConfigConfig>().GetConfigById(_parent.config.skill_id);
+            if (skillConfig != null)
             {
-                if (!_skillMap.ContainsKey(ss.skill_type))
+                if (!_skillMap.ContainsKey(skillConfig.skill_type))
                 {
-                    _skills.Add(ss);
-                    _skillMap.Add(ss.skill_type, ss);
+                    _skills.Add(skillConfig);
+                    _skillMap.Add(skillConfig.skill_type, skillConfig);
                 }
             }
         }
