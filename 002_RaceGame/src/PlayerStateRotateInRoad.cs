@@ -15,9 +15,8 @@ namespace RaceGame
         protected override void _DoEnter(BasePlayerState exitState)
         {
             base._DoEnter(exitState);
-            var angle = (float)owner.forceChangeParam[2];
+            _xSpeed = (float)owner.forceChangeParam[2];
             _rotateTime = AlnoLor.AnimationCurveEx.TotalLength(GlobalUnit.gameConfig.hitSpikeRotateCurve);
-            _xSpeed = angle;
             _isMoveLeft = Random.Range(0, 100) > 50;
         }
 
@@ -33,8 +32,8 @@ namespace RaceGame
             var finalPos = pos + off;
             var finalRot = rot * Quaternion.Euler(0, rotateAngle, 0);
             owner.transform.SetPositionAndRotation(finalPos, finalRot);
-            var off1 = _deltaTime * _xSpeed;
-            var tempOff = owner.moveInfo.xOffset + (_isMoveLeft ? -off1 : off1);
+            var xStep = _deltaTime * _xSpeed;
+            var tempOff = owner.moveInfo.xOffset + (_isMoveLeft ? -xStep : xStep);
             if (tempOff < -owner.halfRoadWidth || tempOff > owner.halfRoadWidth)
             {
                 tempOff = Mathf.Clamp(tempOff, -owner.halfRoadWidth, owner.halfRoadWidth);
