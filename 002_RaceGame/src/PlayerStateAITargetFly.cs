@@ -88,10 +88,10 @@ namespace RaceGame
             var minDistance = float.MaxValue;
             var findPos = Vector3.zero;
             var findRot = Quaternion.identity;
-            var i = totalDistance;
-            for (; i <totalDistance+10; i += 0.1f)
+            var distance = totalDistance;
+            for (; distance <totalDistance+10; distance += 0.1f)
             {
-                findPos = GlobalUnit.gameManager.roadManager.EvaluatePos(i, ref searchIndex);
+                findPos = GlobalUnit.gameManager.roadManager.EvaluatePos(distance, ref searchIndex);
                 var dis = (findPos - currentPos).magnitude;
                 if (minDistance >= dis)
                 {
@@ -99,16 +99,16 @@ namespace RaceGame
                 }
                 else
                 {
-                    i -= 0.1f;
+                    distance -= 0.1f;
                     break;
                 }
             }
-            findPos = GlobalUnit.gameManager.roadManager.EvaluatePos(i, ref searchIndex);
-            var findRight = GlobalUnit.gameManager.roadManager.EvaluateRot(i, searchIndex) * Vector3.right;
+            findPos = GlobalUnit.gameManager.roadManager.EvaluatePos(distance, ref searchIndex);
+            var findRight = GlobalUnit.gameManager.roadManager.EvaluateRot(distance, searchIndex) * Vector3.right;
             var playerDir = currentPos - findPos;
             var dotValue = Vector3.Dot(findRight, playerDir);
             dotValue = Mathf.Clamp(dotValue, -owner.halfRoadWidth, owner.halfRoadWidth);
-            owner.moveInfo.moveDistance = i;
+            owner.moveInfo.moveDistance = distance;
             owner.moveInfo.xOffset = dotValue;
         }
 

@@ -117,8 +117,8 @@ namespace RaceGame
             var toAngleZ = Mathf.LerpAngle(_enterAngleZ, GlobalUnit.gameConfig.flyAngleZ, _passTime / _smoothTimeZ);
             var zCurveValue = owner.extData.fly_rotate_curve.Evaluate(_passTime % owner.extData.fly_rotate_length);
             
-            var toAngleZ_ = zCurveValue + toAngleZ;
-            var toQ = Quaternion.Euler(toAngleX, currentAngleY, toAngleZ_);
+            var finalAngleZ = zCurveValue + toAngleZ;
+            var toQ = Quaternion.Euler(toAngleX, currentAngleY, finalAngleZ);
             var toOffset = (Quaternion.Euler(0,currentAngleY,0) * _flyVelocity * _deltaTime);
             var toPos = owner.transform.position + toOffset;
             
@@ -210,10 +210,10 @@ namespace RaceGame
             var minDistance = float.MaxValue;
             var findPos = Vector3.zero;
             var findRot = Quaternion.identity;
-            var i = totalDistance;
-            for (; i <totalDistance+10; i += 0.1f)
+            var distance = totalDistance;
+            for (; distance <totalDistance+10; distance += 0.1f)
             {
-                findPos = GlobalUnit.gameManager.roadManager.EvaluatePos(i, ref searchIndex);
+                findPos = GlobalUnit.gameManager.roadManager.EvaluatePos(distance, ref searchIndex);
                 var dis = (findPos - currentPos).magnitude;
                 if (minDistance >= dis)
                 {
@@ -221,16 +221,16 @@ namespace RaceGame
                 }
                 else
                 {
-                    i -= 0.1f;
+                    distance -= 0.1f;
                     break;
                 }
             }
-            findPos = GlobalUnit.gameManager.roadManager.EvaluatePos(i, ref searchIndex);
-            var findRight = GlobalUnit.gameManager.roadManager.EvaluateRot(i, searchIndex) * Vector3.right;
+            findPos = GlobalUnit.gameManager.roadManager.EvaluatePos(distance, ref searchIndex);
+            var findRight = GlobalUnit.gameManager.roadManager.EvaluateRot(distance, searchIndex) * Vector3.right;
             var playerDir = currentPos - findPos;
             var dotValue = Vector3.Dot(findRight, playerDir);
             dotValue = Mathf.Clamp(dotValue, -owner.halfRoadWidth, owner.halfRoadWidth);
-            owner.moveInfo.moveDistance = i;
+            owner.moveInfo.moveDistance = distance;
             owner.moveInfo.xOffset = dotValue;
         }
         
