@@ -16,21 +16,21 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.AiName>)_configMap).Keys;
+                return _configMap.Keys;
             }
         }
         public ICollection<RaceGame.AiName> Values
         {
             get
             {
-                return ((IDictionary<int, RaceGame.AiName>)_configMap).Values;
+                return _configMap.Values;
             }
         }
         public int Count
         {
             get
             {
-                return ((IDictionary<int, RaceGame.AiName>)_configMap).Count;
+                return _configMap.Count;
             }
         }
         public bool IsReadOnly
@@ -44,7 +44,7 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.AiName>)_configMap)[key];
+                return _configMap[key];
             }
             set
             {
@@ -82,7 +82,7 @@ namespace RaceGame
         }
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, RaceGame.AiName>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
         public bool Remove(int key)
         {
@@ -90,7 +90,7 @@ namespace RaceGame
         }
         public bool TryGetValue(int key, out RaceGame.AiName value)
         {
-            return ((IDictionary<int, RaceGame.AiName>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
         public void Add(KeyValuePair<int, RaceGame.AiName> item)
         {

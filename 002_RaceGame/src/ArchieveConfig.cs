@@ -28,21 +28,21 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.ArchieveConfig>)_configMap).Keys;
+                return _configMap.Keys;
             }
         }
         public ICollection<RaceGame.ArchieveConfig> Values
         {
             get
             {
-                return ((IDictionary<int, RaceGame.ArchieveConfig>)_configMap).Values;
+                return _configMap.Values;
             }
         }
         public int Count
         {
             get
             {
-                return ((IDictionary<int, RaceGame.ArchieveConfig>)_configMap).Count;
+                return _configMap.Count;
             }
         }
         public bool IsReadOnly
@@ -56,7 +56,7 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.ArchieveConfig>)_configMap)[key];
+                return _configMap[key];
             }
             set
             {
@@ -94,7 +94,7 @@ namespace RaceGame
         }
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, RaceGame.ArchieveConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
         public bool Remove(int key)
         {
@@ -102,7 +102,7 @@ namespace RaceGame
         }
         public bool TryGetValue(int key, out RaceGame.ArchieveConfig value)
         {
-            return ((IDictionary<int, RaceGame.ArchieveConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
         public void Add(KeyValuePair<int, RaceGame.ArchieveConfig> item)
         {

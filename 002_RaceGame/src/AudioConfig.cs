@@ -21,21 +21,21 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.AudioConfig>)_configMap).Keys;
+                return _configMap.Keys;
             }
         }
         public ICollection<RaceGame.AudioConfig> Values
         {
             get
             {
-                return ((IDictionary<int, RaceGame.AudioConfig>)_configMap).Values;
+                return _configMap.Values;
             }
         }
         public int Count
         {
             get
             {
-                return ((IDictionary<int, RaceGame.AudioConfig>)_configMap).Count;
+                return _configMap.Count;
             }
         }
         public bool IsReadOnly
@@ -49,7 +49,7 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.AudioConfig>)_configMap)[key];
+                return _configMap[key];
             }
             set
             {
@@ -87,7 +87,7 @@ namespace RaceGame
         }
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, RaceGame.AudioConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
         public bool Remove(int key)
         {
@@ -95,7 +95,7 @@ namespace RaceGame
         }
         public bool TryGetValue(int key, out RaceGame.AudioConfig value)
         {
-            return ((IDictionary<int, RaceGame.AudioConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
         public void Add(KeyValuePair<int, RaceGame.AudioConfig> item)
         {

@@ -24,21 +24,21 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.CameraConfig>)_configMap).Keys;
+                return _configMap.Keys;
             }
         }
         public ICollection<RaceGame.CameraConfig> Values
         {
             get
             {
-                return ((IDictionary<int, RaceGame.CameraConfig>)_configMap).Values;
+                return _configMap.Values;
             }
         }
         public int Count
         {
             get
             {
-                return ((IDictionary<int, RaceGame.CameraConfig>)_configMap).Count;
+                return _configMap.Count;
             }
         }
         public bool IsReadOnly
@@ -52,7 +52,7 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.CameraConfig>)_configMap)[key];
+                return _configMap[key];
             }
             set
             {
@@ -90,7 +90,7 @@ namespace RaceGame
         }
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, RaceGame.CameraConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
         public bool Remove(int key)
         {
@@ -98,7 +98,7 @@ namespace RaceGame
         }
         public bool TryGetValue(int key, out RaceGame.CameraConfig value)
         {
-            return ((IDictionary<int, RaceGame.CameraConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
         public void Add(KeyValuePair<int, RaceGame.CameraConfig> item)
         {

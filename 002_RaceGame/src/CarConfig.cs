@@ -64,21 +64,21 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.CarConfig>)_configMap).Keys;
+                return _configMap.Keys;
             }
         }
         public ICollection<RaceGame.CarConfig> Values
         {
             get
             {
-                return ((IDictionary<int, RaceGame.CarConfig>)_configMap).Values;
+                return _configMap.Values;
             }
         }
         public int Count
         {
             get
             {
-                return ((IDictionary<int, RaceGame.CarConfig>)_configMap).Count;
+                return _configMap.Count;
             }
         }
         public bool IsReadOnly
@@ -92,7 +92,7 @@ namespace RaceGame
         {
             get
             {
-                return ((IDictionary<int, RaceGame.CarConfig>)_configMap)[key];
+                return _configMap[key];
             }
             set
             {
@@ -130,7 +130,7 @@ namespace RaceGame
         }
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, RaceGame.CarConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
         public bool Remove(int key)
         {
@@ -138,7 +138,7 @@ namespace RaceGame
         }
         public bool TryGetValue(int key, out RaceGame.CarConfig value)
         {
-            return ((IDictionary<int, RaceGame.CarConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
         public void Add(KeyValuePair<int, RaceGame.CarConfig> item)
         {

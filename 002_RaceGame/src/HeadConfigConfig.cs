@@ -9,15 +9,15 @@ namespace RaceGame
         public List<HeadConfig> dataList;
         public const string KEY_NAME = "HeadConfig"; 
         private Dictionary<int, HeadConfig> _configMap;
-        public ICollection<int> Keys => ((IDictionary<int, HeadConfig>)_configMap).Keys;
+        public ICollection<int> Keys => _configMap.Keys;
 
-        public ICollection<HeadConfig> Values => ((IDictionary<int, HeadConfig>)_configMap).Values;
+        public ICollection<HeadConfig> Values => _configMap.Values;
 
-        public int Count => ((ICollection<KeyValuePair<int, HeadConfig>>)_configMap).Count;
+        public int Count => _configMap.Count;
 
         public bool IsReadOnly => true;
 
-        public HeadConfig this[int key] { get => ((IDictionary<int, HeadConfig>)_configMap)[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
+        public HeadConfig this[int key] { get => _configMap[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
 
         public void Init()
         {
@@ -54,7 +54,7 @@ namespace RaceGame
 
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, HeadConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
 
         public bool Remove(int key)
@@ -64,7 +64,7 @@ namespace RaceGame
 
         public bool TryGetValue(int key, out HeadConfig value)
         {
-            return ((IDictionary<int, HeadConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
 
         public void Add(KeyValuePair<int, HeadConfig> item)

@@ -26,15 +26,15 @@ namespace RaceGame
         public List<ItemConfig> dataList;
         public const string KEY_NAME = "ItemConfig"; 
         private Dictionary<int, ItemConfig> _configMap;
-        public ICollection<int> Keys => ((IDictionary<int, ItemConfig>)_configMap).Keys;
+        public ICollection<int> Keys => _configMap.Keys;
 
-        public ICollection<ItemConfig> Values => ((IDictionary<int, ItemConfig>)_configMap).Values;
+        public ICollection<ItemConfig> Values => _configMap.Values;
 
-        public int Count => ((ICollection<KeyValuePair<int, ItemConfig>>)_configMap).Count;
+        public int Count => _configMap.Count;
 
         public bool IsReadOnly => true;
 
-        public ItemConfig this[int key] { get => ((IDictionary<int, ItemConfig>)_configMap)[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
+        public ItemConfig this[int key] { get => _configMap[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
 
         public void Init()
         {
@@ -71,7 +71,7 @@ namespace RaceGame
 
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, ItemConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
 
         public bool Remove(int key)
@@ -81,7 +81,7 @@ namespace RaceGame
 
         public bool TryGetValue(int key, out ItemConfig value)
         {
-            return ((IDictionary<int, ItemConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
 
         public void Add(KeyValuePair<int, ItemConfig> item)

@@ -15,15 +15,15 @@ namespace RaceGame
         public List<LoadConfig> dataList;
         public const string KEY_NAME = "LoadConfig"; 
         private Dictionary<int, LoadConfig> _configMap;
-        public ICollection<int> Keys => ((IDictionary<int, LoadConfig>)_configMap).Keys;
+        public ICollection<int> Keys => _configMap.Keys;
 
-        public ICollection<LoadConfig> Values => ((IDictionary<int, LoadConfig>)_configMap).Values;
+        public ICollection<LoadConfig> Values => _configMap.Values;
 
-        public int Count => ((ICollection<KeyValuePair<int, LoadConfig>>)_configMap).Count;
+        public int Count => _configMap.Count;
 
         public bool IsReadOnly => true;
 
-        public LoadConfig this[int key] { get => ((IDictionary<int, LoadConfig>)_configMap)[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
+        public LoadConfig this[int key] { get => _configMap[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
 
         public void Init()
         {
@@ -60,7 +60,7 @@ namespace RaceGame
 
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, LoadConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
 
         public bool Remove(int key)
@@ -70,7 +70,7 @@ namespace RaceGame
 
         public bool TryGetValue(int key, out LoadConfig value)
         {
-            return ((IDictionary<int, LoadConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
 
         public void Add(KeyValuePair<int, LoadConfig> item)

@@ -22,15 +22,15 @@ namespace RaceGame
         public List<MissionConfig> dataList;
         public const string KEY_NAME = "MissionConfig"; 
         private Dictionary<int, MissionConfig> _configMap;
-        public ICollection<int> Keys => ((IDictionary<int, MissionConfig>)_configMap).Keys;
+        public ICollection<int> Keys => _configMap.Keys;
 
-        public ICollection<MissionConfig> Values => ((IDictionary<int, MissionConfig>)_configMap).Values;
+        public ICollection<MissionConfig> Values => _configMap.Values;
 
-        public int Count => ((ICollection<KeyValuePair<int, MissionConfig>>)_configMap).Count;
+        public int Count => _configMap.Count;
 
         public bool IsReadOnly => true;
 
-        public MissionConfig this[int key] { get => ((IDictionary<int, MissionConfig>)_configMap)[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
+        public MissionConfig this[int key] { get => _configMap[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
 
         public void Init()
         {
@@ -67,7 +67,7 @@ namespace RaceGame
 
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, MissionConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
 
         public bool Remove(int key)
@@ -77,7 +77,7 @@ namespace RaceGame
 
         public bool TryGetValue(int key, out MissionConfig value)
         {
-            return ((IDictionary<int, MissionConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
 
         public void Add(KeyValuePair<int, MissionConfig> item)

@@ -15,15 +15,15 @@ namespace RaceGame
         public List<RankSpeedConfig> dataList;
         public const string KEY_NAME = "RankSpeedConfig"; 
         private Dictionary<int, RankSpeedConfig> _configMap;
-        public ICollection<int> Keys => ((IDictionary<int, RankSpeedConfig>)_configMap).Keys;
+        public ICollection<int> Keys => _configMap.Keys;
 
-        public ICollection<RankSpeedConfig> Values => ((IDictionary<int, RankSpeedConfig>)_configMap).Values;
+        public ICollection<RankSpeedConfig> Values => _configMap.Values;
 
-        public int Count => ((ICollection<KeyValuePair<int, RankSpeedConfig>>)_configMap).Count;
+        public int Count => _configMap.Count;
 
         public bool IsReadOnly => true;
 
-        public RankSpeedConfig this[int key] { get => ((IDictionary<int, RankSpeedConfig>)_configMap)[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
+        public RankSpeedConfig this[int key] { get => _configMap[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
 
         public void Init()
         {
@@ -60,7 +60,7 @@ namespace RaceGame
 
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, RankSpeedConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
 
         public bool Remove(int key)
@@ -70,7 +70,7 @@ namespace RaceGame
 
         public bool TryGetValue(int key, out RankSpeedConfig value)
         {
-            return ((IDictionary<int, RankSpeedConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
 
         public void Add(KeyValuePair<int, RankSpeedConfig> item)

@@ -28,15 +28,15 @@ namespace RaceGame
         public List<RoadConfig> dataList;
         public const string KEY_NAME = "RoadConfig"; 
         private Dictionary<int, RoadConfig> _configMap;
-        public ICollection<int> Keys => ((IDictionary<int, RoadConfig>)_configMap).Keys;
+        public ICollection<int> Keys => _configMap.Keys;
 
-        public ICollection<RoadConfig> Values => ((IDictionary<int, RoadConfig>)_configMap).Values;
+        public ICollection<RoadConfig> Values => _configMap.Values;
 
-        public int Count => ((ICollection<KeyValuePair<int, RoadConfig>>)_configMap).Count;
+        public int Count => _configMap.Count;
 
         public bool IsReadOnly => true;
 
-        public RoadConfig this[int key] { get => ((IDictionary<int, RoadConfig>)_configMap)[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
+        public RoadConfig this[int key] { get => _configMap[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
 
         public void Init()
         {
@@ -73,7 +73,7 @@ namespace RaceGame
 
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, RoadConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
 
         public bool Remove(int key)
@@ -83,7 +83,7 @@ namespace RaceGame
 
         public bool TryGetValue(int key, out RoadConfig value)
         {
-            return ((IDictionary<int, RoadConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
 
         public void Add(KeyValuePair<int, RoadConfig> item)

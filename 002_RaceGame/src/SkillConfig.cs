@@ -22,15 +22,15 @@ namespace RaceGame
         public List<SkillConfig> dataList;
         public const string KEY_NAME = "SkillConfig"; 
         private Dictionary<int, SkillConfig> _configMap;
-        public ICollection<int> Keys => ((IDictionary<int, SkillConfig>)_configMap).Keys;
+        public ICollection<int> Keys => _configMap.Keys;
 
-        public ICollection<SkillConfig> Values => ((IDictionary<int, SkillConfig>)_configMap).Values;
+        public ICollection<SkillConfig> Values => _configMap.Values;
 
-        public int Count => ((ICollection<KeyValuePair<int, SkillConfig>>)_configMap).Count;
+        public int Count => _configMap.Count;
 
         public bool IsReadOnly => true;
 
-        public SkillConfig this[int key] { get => ((IDictionary<int, SkillConfig>)_configMap)[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
+        public SkillConfig this[int key] { get => _configMap[key]; set => throw new System.Exception("配置表只能读取,不能修改"); }
 
         public void Init()
         {
@@ -67,7 +67,7 @@ namespace RaceGame
 
         public bool ContainsKey(int key)
         {
-            return ((IDictionary<int, SkillConfig>)_configMap).ContainsKey(key);
+            return _configMap.ContainsKey(key);
         }
 
         public bool Remove(int key)
@@ -77,7 +77,7 @@ namespace RaceGame
 
         public bool TryGetValue(int key, out SkillConfig value)
         {
-            return ((IDictionary<int, SkillConfig>)_configMap).TryGetValue(key, out value);
+            return _configMap.TryGetValue(key, out value);
         }
 
         public void Add(KeyValuePair<int, SkillConfig> item)

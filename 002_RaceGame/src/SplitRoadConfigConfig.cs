@@ -18,21 +18,21 @@ namespace RaceGame
         {
             get
             {
-                return ((System.Collections.Generic.IDictionary<int, SplitRoadConfig>)_configMap).Keys;
+                return _configMap.Keys;
             }
         }
         public System.Collections.Generic.ICollection<SplitRoadConfig> Values
         {
             get
             {
-                return ((System.Collections.Generic.IDictionary<int, SplitRoadConfig>)_configMap).Values;
+                return _configMap.Values;
             }
         }
         public int Count
         {
             get
             {
-                return ((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<int, SplitRoadConfig>>)_configMap).Count;
+                return _configMap.Count;
             }
         }
         public bool IsReadOnly
@@ -49,7 +49,7 @@ namespace RaceGame
         {
             get
             {
-                return ((System.Collections.Generic.IDictionary<int, SplitRoadConfig>)_configMap)[key];
+                return _configMap[key];
             }
             // IsReadOnly is true, so this and every other mutator rejects writes.
             set
@@ -96,7 +96,7 @@ namespace RaceGame
         }
         public bool ContainsKey(int key)
         {
-            return ((System.Collections.Generic.IDictionary<int, SplitRoadConfig>)this._configMap).ContainsKey(key);
+            return this._configMap.ContainsKey(key);
         }
         public bool Remove(int key)
         {
@@ -104,7 +104,7 @@ namespace RaceGame
         }
         public bool TryGetValue(int key, out SplitRoadConfig value)
         {
-            return ((System.Collections.Generic.IDictionary<int, SplitRoadConfig>)this._configMap).TryGetValue(key, out value);
+            return this._configMap.TryGetValue(key, out value);
         }
         public void Add(System.Collections.Generic.KeyValuePair<int, SplitRoadConfig> item)
         {
