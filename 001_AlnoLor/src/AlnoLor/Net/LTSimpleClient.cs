@@ -87,16 +87,16 @@ namespace AlnoLor.Net
 				}
 				while (_needRemoveAction.Count > 0)
 				{
-					SimpleHandle simpleHandle2 = _needRemoveAction.Dequeue();
-					_UnRegistMsgHandle(simpleHandle2.handlId, simpleHandle2.handleAction);
+					SimpleHandle simpleHandle = _needRemoveAction.Dequeue();
+					_UnRegistMsgHandle(simpleHandle.handlId, simpleHandle.handleAction);
 				}
 				// The receive thread fills this queue while the update empties it.
-				while (_recvQueue.TryDequeue(out LTNetData lTNetData))
+				while (_recvQueue.TryDequeue(out LTNetData netData))
 				{
 					// Each received message first goes to its handlers, then stays buffered for
 					// WaitOneMsg and WaitAllMsg.
-					_TryNotifyNetData(lTNetData);
-					_secondList.Add(new SimpleData(lTNetData));
+					_TryNotifyNetData(netData);
+					_secondList.Add(new SimpleData(netData));
 				}
 				for (int i = 0; i < _secondList.Count; i++)
 				{
@@ -122,12 +122,12 @@ namespace AlnoLor.Net
 		private void _TryNotifyNetData(LTNetData netData)
 		{
 			int msgId = netData.msgId;
-			List<Action<LTNetData>> value = null;
-			if (_notifyActions.TryGetValue(msgId, out value))
+			List<Action<LTNetData>> actions = null;
+			if (_notifyActions.TryGetValue(msgId, out actions))
 			{
-				foreach (Action<LTNetData> item in value)
+				foreach (Action<LTNetData> action in actions)
 				{
-					item(netData);
+					action(netData);
 				}
 			}
 		}
@@ -257,9 +257,9 @@ namespace AlnoLor.Net
 			while (isConnected)
 			{
 				// Polls every 100 ms; a failed send drops that message.
-				if (_sendQueue.TryDequeue(out LTNetData lTNetData))
+				if (_sendQueue.TryDequeue(out LTNetData netData))
 				{
-					byte[] bytes = lTNetData.GetBytes();
+					byte[] bytes = netData.GetBytes();
 					try
 					{
 						_tcpSocket.Send(bytes);
@@ -277,16 +277,16 @@ namespace AlnoLor.Net
 
 		private void _RecvAction()
 		{
-			// Holds bytes not yet framed; num counts how many are held.
-			byte[] array = new byte[_tcpSocket.ReceiveBufferSize * 4];
-			int num = 0;
+			// Holds bytes not yet framed; count says how many are held.
+			byte[] buffer = new byte[_tcpSocket.ReceiveBufferSize * 4];
+			int count = 0;
 			while (isConnected)
 			{
 				try
 				{
-					int num2 = _tcpSocket.Receive(array, num, array.Length - num, SocketFlags.None);
-					num += num2;
-					if (num2 == 0)
+					int received = _tcpSocket.Receive(buffer, count, buffer.Length - count, SocketFlags.None);
+					count += received;
+					if (received == 0)
 					{
 						// A zero-byte receive means the peer closed the connection; the callback
 						// runs through LTTimeManager instead of on this thread.
@@ -297,25 +297,25 @@ namespace AlnoLor.Net
 						}, 1);
 						break;
 					}
-					if (num < 4)
+					if (count < 4)
 					{
 						continue;
 					}
-					int num3 = _ReadPacketLength(array);
+					int packetLength = _ReadPacketLength(buffer);
 					// Each frame starts with a 4-byte length that counts itself. With length 12, 8
 					// payload bytes follow. Leftover bytes are shifted to the front.
-					while (num >= num3)
+					while (count >= packetLength)
 					{
-						LTNetData item = LTNetData.FromBytes(array, 0, num3);
-						num -= num3;
-						Buffer.BlockCopy(array, num3, array, 0, num);
-						_recvQueue.Enqueue(item);
-						LTDebug.Log("接收到数据包:" + item.msgId);
-						if (num < 4)
+						LTNetData netData = LTNetData.FromBytes(buffer, 0, packetLength);
+						count -= packetLength;
+						Buffer.BlockCopy(buffer, packetLength, buffer, 0, count);
+						_recvQueue.Enqueue(netData);
+						LTDebug.Log("接收到数据包:" + netData.msgId);
+						if (count < 4)
 						{
 							break;
 						}
-						num3 = _ReadPacketLength(array);
+						packetLength = _ReadPacketLength(buffer);
 					}
 				}
 				catch (Exception ex)
@@ -362,12 +362,12 @@ namespace AlnoLor.Net
 
 		private void _UnRegistMsgHandle(int msgId, Action<LTNetData> handleAction)
 		{
-			List<Action<LTNetData>> value = null;
+			List<Action<LTNetData>> actions = null;
 			// A list that becomes empty is removed, so the dictionary never holds an empty list.
-			if (_notifyActions.TryGetValue(msgId, out value) && value.Contains(handleAction))
+			if (_notifyActions.TryGetValue(msgId, out actions) && actions.Contains(handleAction))
 			{
-				value.Remove(handleAction);
-				if (value.Count == 0)
+				actions.Remove(handleAction);
+				if (actions.Count == 0)
 				{
 					_notifyActions.Remove(msgId);
 				}
@@ -381,20 +381,20 @@ namespace AlnoLor.Net
 
 		private void _RegistMsgHandle(int msgId, Action<LTNetData> handleAction)
 		{
-			if (_notifyActions.TryGetValue(msgId, out var value))
+			if (_notifyActions.TryGetValue(msgId, out var actions))
 			{
-				if (value.Contains(handleAction))
+				if (actions.Contains(handleAction))
 				{
 					// Registering the same delegate twice throws from inside the update loop.
 					throw new Exception("重复注册处理函数");
 				}
-				value.Add(handleAction);
+				actions.Add(handleAction);
 			}
 			else
 			{
-				value = new List<Action<LTNetData>>();
-				value.Add(handleAction);
-				_notifyActions[msgId] = value;
+				actions = new List<Action<LTNetData>>();
+				actions.Add(handleAction);
+				_notifyActions[msgId] = actions;
 			}
 		}
 
