@@ -51,8 +51,7 @@ namespace AlnoLor
             var instance = typeof(T).Assembly.CreateInstance(typeof(T).FullName) as T;
             var path = instance.GetLoadPath();
             TextAsset json = await LTRes.instance.LoadData<TextAsset>(path);
-            T obj = LitJson.JsonMapper.ToObject<T>(json.text);
-            return obj;
+            return LitJson.JsonMapper.ToObject<T>(json.text);
         }
 
         /// <summary>
@@ -60,20 +59,20 @@ namespace AlnoLor
         /// </summary>
         public void AutoAddNeedConfig()
         {
-            Type findToken = typeof(IConfig);
+            Type configType = typeof(IConfig);
             Assembly[] assemblys = AppDomain.CurrentDomain.GetAssemblies();
             foreach (var assembly in assemblys)
             {
                 // Scans every type in every loaded assembly. The pending count is raised before
                 // each load starts, so LoadAll sees it at once.
-                var temp = assembly.GetTypes();
-                foreach (var type in temp)
+                var types = assembly.GetTypes();
+                foreach (var type in types)
                 {
-                    Type[] super = type.GetInterfaces();
+                    Type[] interfaces = type.GetInterfaces();
                     bool needLoad = false;
-                    foreach (var p in super)
+                    foreach (var p in interfaces)
                     {
-                        if (p == findToken)
+                        if (p == configType)
                         {
                             needLoad = true;
                             break;
