@@ -69,15 +69,14 @@ namespace AlnoLor
             }
 
             Vector3 prePos = this._posList[searchIndex];
-            Vector3 posPos = this._posList[searchIndex + 1];
+            Vector3 nextPos = this._posList[searchIndex + 1];
             float preKey = this._keyList[searchIndex];
-            float posKey = this._keyList[searchIndex + 1];
+            float nextKey = this._keyList[searchIndex + 1];
 
             // Example: keys 10 and 20 with distance 15 give delta 0.5, the midpoint. Lerp clamps
             // delta, so a distance past the last key yields the last position.
-            float delta = (distance - preKey) / (posKey - preKey);
-            Vector3 p = Vector3.Lerp(prePos, posPos, delta);
-            return p;
+            float delta = (distance - preKey) / (nextKey - preKey);
+            return Vector3.Lerp(prePos, nextPos, delta);
         }
     }
 }

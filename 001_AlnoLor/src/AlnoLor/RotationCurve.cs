@@ -53,14 +53,14 @@ namespace AlnoLor
             }
 
             Quaternion preRot = this._rotList[searchIndex];
-            Quaternion posRot = this._rotList[searchIndex + 1];
+            Quaternion nextRot = this._rotList[searchIndex + 1];
             float preKey = this._keyList[searchIndex];
-            float posKey = this._keyList[searchIndex + 1];
+            float nextKey = this._keyList[searchIndex + 1];
 
-            float delta = (distance - preKey) / (posKey - preKey);
+            float delta = (distance - preKey) / (nextKey - preKey);
             // Lerp clamps delta to 0..1 and normalizes the result. Distances outside the keys
             // therefore return the end rotations.
-            return Quaternion.Lerp(preRot, posRot, delta);
+            return Quaternion.Lerp(preRot, nextRot, delta);
         }
     }
 
