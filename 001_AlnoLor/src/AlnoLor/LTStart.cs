@@ -89,7 +89,7 @@ namespace AlnoLor
         void _OnUpdateProgress(int current, int total)
         {
             UILogo.instance.text_load.text = $"正在更新{current}/{total}";
-            UILogo.instance.progress_load.progress = (float)current / (float)total;
+            UILogo.instance.progress_load.progress = (float)current / total;
         }
         private void _OnCancelUpdate()
         {
@@ -109,8 +109,8 @@ namespace AlnoLor
             LTUpdateComponent updateCmp = transform.GetComponent<LTUpdateComponent>();
             if (updateCmp == null)
                 return null;
-            bool bFlag = await updateCmp.CheckNeedUpdate();
-            if (!bFlag)
+            bool needUpdate = await updateCmp.CheckNeedUpdate();
+            if (!needUpdate)
                 return null;
             List<LTABMD5> differens = await updateCmp.GetDifferens();
             // A version mismatch with no differing files is treated as needing no update.
