@@ -115,9 +115,9 @@ namespace AlnoLor
         class AppDownloadListener : IAppDownloadListener
         {
             LTAndroidPlatform _owner;
-            public AppDownloadListener(LTAndroidPlatform example)
+            public AppDownloadListener(LTAndroidPlatform platform)
             {
-                _owner = example;
+                _owner = platform;
             }
             public void OnIdle()
             {}
