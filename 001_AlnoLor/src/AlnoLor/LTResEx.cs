@@ -58,16 +58,16 @@ namespace AlnoLor
         /// Shares one load per cacher. Only UNLOAD starts a load, and a LOADING cacher is simply
         /// awaited. The bundle is returned only in state LOADED; any other end state gives null.
         /// </summary>
-        public static async Task<AssetBundle> HandleUnloaded(string abPath,LTABCacher getCacher)
+        public static async Task<AssetBundle> HandleUnloaded(string abPath,LTABCacher cacher)
         {
-            switch (getCacher.loadState)
+            switch (cacher.loadState)
             {
                 case ELoadState.UNLOAD:
                     if (LTRes.logLevel.Info())
                     {
                         UnityEngine.Debug.LogFormat("资源{0}开始加载", abPath);
                     }
-                    getCacher.StartLoad();
+                    cacher.StartLoad();
                     break;
                 case ELoadState.LOADING:
                     if (LTRes.logLevel.Info())
@@ -78,18 +78,18 @@ namespace AlnoLor
                 default:
                     if (LTRes.logLevel.ERROR())
                     {
-                        UnityEngine.Debug.LogErrorFormat("未处理的加载状态:{0}", getCacher.loadState);
+                        UnityEngine.Debug.LogErrorFormat("未处理的加载状态:{0}", cacher.loadState);
                     }
                     break;
             }
 
             // Polls once per frame, so a cacher that never leaves LOADING keeps this task waiting.
-            while (getCacher.loadState == ELoadState.LOADING)
+            while (cacher.loadState == ELoadState.LOADING)
             {
                 await Awaiters.NextFrame;
             }
 
-            if (getCacher.loadState == ELoadState.FAILED)
+            if (cacher.loadState == ELoadState.FAILED)
             {
                 if (LTRes.logLevel.ERROR())
                 {
@@ -97,19 +97,19 @@ namespace AlnoLor
                 }
                 return null;
             }
-            else if (getCacher.loadState == ELoadState.LOADED)
+            else if (cacher.loadState == ELoadState.LOADED)
             {
                 if (LTRes.logLevel.Info())
                 {
                     UnityEngine.Debug.LogFormat("资源{0}加载成功", abPath);
                 }
-                return getCacher.ab;
+                return cacher.ab;
             }
             else
             {
                  if (LTRes.logLevel.ERROR())
                 {
-                    UnityEngine.Debug.LogErrorFormat("未处理的加载状态:{0}", getCacher.loadState);
+                    UnityEngine.Debug.LogErrorFormat("未处理的加载状态:{0}", cacher.loadState);
                 }
                 return null;
             }
