@@ -32,7 +32,7 @@ namespace RaceGame
             _uiData.uiName = "UI_Toast";
             _uiData.pkgName = "Assets/_data/ui/ui_toast.prefab";
             _uiData.sortOrder = 20;
-            _uiData.uiType = EUIType.POPUP;
+            _uiData.uiType = EUIType.PopUp;
         }
 
         protected override void _OnLoaded()

@@ -35,7 +35,7 @@ namespace RaceGame
             _uiData.uiName = "UI_Topinfo";
             _uiData.pkgName = "Assets/_data/ui/ui_topinfo.prefab";
             _uiData.sortOrder = 15;
-            _uiData.uiType = EUIType.POPUP;
+            _uiData.uiType = EUIType.PopUp;
         }
 
         protected override void _OnLoaded()

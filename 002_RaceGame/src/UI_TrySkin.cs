@@ -44,7 +44,7 @@ namespace RaceGame
         {
             _uiData.uiName = "UI_TrySkin";
             _uiData.pkgName = "Assets/_data/ui/ui_try_skin.prefab";
-            _uiData.uiType = EUIType.POPUP;
+            _uiData.uiType = EUIType.PopUp;
         }
 
         protected override void _OnLoaded()

@@ -30,7 +30,7 @@ namespace RaceGame
         {
             _uiData.uiName = "UI_UserGuide";
             _uiData.pkgName = "Assets/_data/ui/ui_user_guide.prefab";
-            _uiData.uiType = EUIType.POPUP;
+            _uiData.uiType = EUIType.PopUp;
         }
 
         protected override void _OnLoaded()

@@ -3,14 +3,13 @@ using UnityEngine;
 namespace AlnoLor.UI
 {
     /// <summary>
-    /// Kind of screen. No code reads it; PopUp is the other spelling of POPUP in the views.
+    /// Kind of screen. No code reads it.
     /// </summary>
     public enum EUIType
     {
         Normal,
         System,
-        POPUP,
-        PopUp = POPUP,
+        PopUp,
     }
 
     public delegate void SimpleListRender(GameObject item, int index);
