@@ -114,12 +114,12 @@ namespace RaceGame
             GlobalUnit.missionManager.GetReward(archieve);
             GameObject go = _ui.archieve_list.GetItemByIndex(index);
             _ui.Refresh();
-            switch (archieve.reward_type)
+            switch ((EArchieveRewardType)archieve.reward_type)
             {
-                case (int)EArchieveRewardType.Coin:
+                case EArchieveRewardType.Coin:
                     LTEventCenter.SendNotifyObj(EventIds.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
                     break;
-                case (int)EArchieveRewardType.Diamond:
+                case EArchieveRewardType.Diamond:
                     LTEventCenter.SendNotifyObj(EventIds.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshArchieve) });
                     break;
             }
@@ -169,12 +169,12 @@ namespace RaceGame
             GlobalUnit.missionManager.GetReward(mission);
             GameObject go = _ui.daily_list.GetItemByIndex(index);
             _ui.Refresh();
-            switch (mission.reward_type)
+            switch ((EArchieveRewardType)mission.reward_type)
             {
-                case (int)EArchieveRewardType.Coin:
+                case EArchieveRewardType.Coin:
                     LTEventCenter.SendNotifyObj(EventIds.COLLECT_COINS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
                     break;
-                case (int)EArchieveRewardType.Diamond:
+                case EArchieveRewardType.Diamond:
                     LTEventCenter.SendNotifyObj(EventIds.COLLECT_DIAMONDS, new object[] { go.GetComponent<RectTransform>(), new Action(_DoRefreshMission) });
                     break;
             }
